@@ -148,7 +148,7 @@ public class Common00_Turrets : MonoBehaviour
 			if (specWeapon) {//For Laser Or VSC
 
 				if (spVertical || spLaser) {//For 抬頭顯示區
-					abilityShower = Instantiate (Self08_GameInformation.Data.AbilityShower, transform.position, Quaternion.identity) as GameObject;
+					abilityShower = Instantiate (Self08_GameInformation.Data.get_AbilityShower(), transform.position, Quaternion.identity) as GameObject;
 					abilityShower.transform.SetParent (transform.parent.transform);
 					abilityShower.SetActive (false);
 					abilityShower.transform.localScale = Vector3.one;// For - Fix
