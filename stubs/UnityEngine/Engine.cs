@@ -106,6 +106,9 @@ namespace UnityEngine
             return condition();
         }
 
+        /// <summary>Every object of the loaded scenes, active or not, in hierarchy order.</summary>
+        public static IEnumerable<GameObject> SceneObjects() => roots.ToArray().SelectMany(Tree);
+
         internal static IEnumerable<GameObject> Tree(GameObject go)
         {
             yield return go;
