@@ -32,6 +32,7 @@ public static partial class Host
         foreach (var (f, value) in initial) f.SetValue(null, Copy(value));
         if (dataPath != null) Application.persistentDataPath = dataPath;
         P = null;
+        dataSetup = null;
         Engine.RegisterScene(Scenes[0], BuildOpening);
         Engine.RegisterScene(Scenes[1], BuildPreload);
         Engine.RegisterScene(Scenes[2], BuildStart);
@@ -45,12 +46,14 @@ public static partial class Host
     }
 
     static List<(FieldInfo, object)> initial;
+    static Action<Self03_Data> dataSetup;
     static object Copy(object v) => v is Array a ? a.Clone() : v;
 
     /// <summary>Starts the game as the player does: the opening scene, then frames until the start screen is up.</summary>
-    public static bool Boot(string dataPath = null)
+    public static bool Boot(string dataPath = null, Action<Self03_Data> setup = null)
     {
         Reset(dataPath);
+        dataSetup = setup;
         Engine.LoadNow(Scenes[0]);
         bool up = Engine.StepUntil(() => Application.loadedLevel == 2, 1500);
         Engine.Step(3);
@@ -125,6 +128,7 @@ public static partial class Host
             d.debug = 0;
             d.payVersion = false;
             P.Fill(d);
+            dataSetup?.Invoke(d);
         });
         data.With<Self08_GameInformation>();
         var bgm = Enumerable.Range(0, 4).Select(_ => data.With<AudioSource>()).ToArray();

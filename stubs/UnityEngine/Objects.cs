@@ -10,6 +10,8 @@ namespace UnityEngine
 {
     public class Object
     {
+        static int count;
+        internal readonly int id = ++count;
         internal bool destroyed;
         internal string ownName = "";
 

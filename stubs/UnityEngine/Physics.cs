@@ -111,16 +111,19 @@ namespace UnityEngine
             return Side(a, b, c) * Side(a, b, d) < 0 && Side(c, d, a) * Side(c, d, b) < 0;
         }
 
-        /// <summary>Sends OnTriggerEnter2D to both objects of each pair that began to overlap this frame.</summary>
+        /// <summary>Sends OnTriggerEnter2D to both objects of each pair that began to overlap this frame;
+        /// only pairs where a side has a script that takes the message are tested.</summary>
         internal static void Triggers(HashSet<(Collider2D, Collider2D)> touching)
         {
             var all = Colliders();
+            var receivers = all.Where(c => c.gameObject.components.Any(m => m is MonoBehaviour && Engine.Method(m.GetType(), "OnTriggerEnter2D", 1) != null)).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < all.Count; i++)
-                for (int j = i + 1; j < all.Count; j++)
+            foreach (var a in receivers)
+                foreach (var b in all)
                 {
-                    Collider2D a = all[i], b = all[j];
-                    if (a.gameObject != b.gameObject && Touch(a, b)) now.Add((a, b));
+                    if (a.gameObject == b.gameObject) continue;
+                    var key = a.id < b.id ? (a, b) : (b, a);
+                    if (!now.Contains(key) && Touch(a, b)) now.Add(key);
                 }
             foreach (var (a, b) in now)
                 if (!touching.Contains((a, b)))
