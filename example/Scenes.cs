@@ -116,8 +116,124 @@ public static partial class Host
         });
     }
     static void BuildShipSetter() { }
+
+    /// <summary>The list button of the hangar and item screens.</summary>
+    static GameObject ListButton(string name, bool item)
+    {
+        var b = Obj(name, null, 0, 0, 200, 36);
+        Label("Name", b); Label("ShowC", b); Label("ShowL", b); Label("SUPPLY", b);
+        Obj("LV", b).Inactive(); Obj("LO", b).Inactive(); Obj("SLT", b).Inactive(); Obj("X", b).Inactive();
+        Obj("Press", b).Tagged("Button").With<Button>();
+        Obj("Image", b).Tagged("Image").Inactive();
+        if (item) Obj("Holder", b).Tagged("CD");
+        else b.With<UI00_Ship_Button>();
+        return Engine.MakePrefab(b);
+    }
+
+    /// <summary>An upgrade panel: mask ("Com"), selection light ("CD") and the button.</summary>
+    static GameObject UpgradePanel(string name, GameObject parent, bool withMask = true)
+    {
+        var up = Obj(name, parent);
+        if (withMask) Obj("Mask", up).Tagged("Com").Inactive();
+        Obj("Light", up).Tagged("CD").Inactive();
+        Obj("Button", up).Tagged("Button").With<Button>();
+        return up;
+    }
+
+    /// <summary>The hangar (Common09_buttonPuter) with its info panel; mode 0 develops, mode 1 picks the fleet.</summary>
+    static GameObject Hangar(string name, GameObject canvas, int mode)
+    {
+        var go = Obj(name, canvas);
+        Obj("List", go, 0, 0, 200, 252).Tagged("UI");
+        GameObject T(string n) => Label(n, canvas);
+        var equip = Enumerable.Range(0, 3).Select(i =>
+        {
+            var e = Obj("Equip" + i, canvas);
+            Obj("B", e).With<Button>(); Obj("E", e).Inactive(); Label("N", e);
+            return e;
+        }).ToArray();
+        var panels = Enumerable.Range(0, 5).Select(i =>
+        {
+            var w = Obj("Weapon" + i, canvas, 1000, 600 - i * 40, 120, 36);
+            Label("Caption", w);
+            w.With<UI_Button>();
+            w.With<BoxCollider2D>(b => b.size = new Vector2(120, 36));
+            return w;
+        }).ToArray();
+        go.With<Self04_InfoPanel>(p => p.weaponPanel = panels);
+        go.With<Common09_buttonPuter>(c =>
+        {
+            c.mode = mode;
+            c.equip = equip;
+            c.lightB = Obj("LightB", canvas).Inactive(); c.lightF = Obj("LightF", canvas).Inactive();
+            c.controller = Obj("Controller", canvas).Inactive();
+            c.shower = T("CostShower");
+            c.upgrade = UpgradePanel("Upgrade", canvas);
+            c.tagButton = ListButton("ShipButton", false);
+            c.shipPlace = Obj("ShipPlace", canvas);
+            c.G_COINS = T("Coins"); c.G_NAME = T("ShipName"); c.G_LV = T("ShipLV"); c.G_SR = T("ShipSupply");
+            c.G_AR = T("ShipArmor"); c.G_SP = T("ShipSpeed"); c.G_ACC = T("ShipAcc");
+        });
+        return go;
+    }
+
+    /// <summary>The weapon detail panel that the weapon buttons open (Self05_DetailPanel).</summary>
+    static void DetailPanel(GameObject canvas, GameObject[] weaponPanels)
+    {
+        var detail = Obj("DetailPanel", canvas, 1000, 300, 240, 200);
+        var sample = Obj("Sample", detail);
+        Obj("Frame", sample).Tagged("UI");
+        detail.With<Self05_DetailPanel>(d =>
+        {
+            d.samplePanel = sample;
+            Text L(string n) => Label(n, detail).GetComponent<Text>();
+            d.nameText = L("WName"); d.detailText = L("WKind"); d.damegeText = L("WDamage"); d.stableText = L("WStable");
+            d.timesText = L("WTimes"); d.coolText = L("WCool"); d.explodeText = L("WRange");
+            d.XPanel = Enumerable.Range(0, 5).Select(i => Obj("X" + i, detail)).ToArray();
+            d.VH_DRANGE = L("CapStable"); d.DMG_AR = L("CapDamage"); d.COOL_HP = L("CapCool");
+        });
+        for (int i = 0; i < weaponPanels.Length; i++)
+        {
+            int k = i;
+            weaponPanels[i].With<UI06_Buttontoucher>(b => { b.controllerMode = k == 0; b.Shower = detail; });
+        }
+    }
     static void BuildCombat() { }
     static void BuildEndScene() { }
-    static void BuildRDCenter() { }
-    static void BuildDevelope() { }
+    static void BuildRDCenter()
+    {
+        var canvas = Canvas();
+        MessageLine(canvas);
+        Obj("QD", canvas).With<Toggle>();
+        var go = Obj("Common13", canvas);
+        Obj("List", go, 0, 0, 200, 252).Tagged("UI");
+        GameObject T(string n) => Label(n, canvas);
+        var slots = Enumerable.Range(0, 3).Select(i => Obj("Slot" + i, canvas)).ToArray();
+        var equipment = Obj("Equipment", canvas);
+        Obj("Light", equipment).Tagged("CD").Inactive();
+        Obj("Button", equipment).Tagged("Button").With<Button>();
+        go.With<Common13_buttonPuter>(c =>
+        {
+            c.lightB = Obj("LightB", canvas).Inactive(); c.lightF = Obj("LightF", canvas).Inactive();
+            c.controller = Obj("Controller", canvas).Inactive();
+            c.shower = T("CostShower");
+            c.upgrade = UpgradePanel("Upgrade", canvas);
+            c.equipment = equipment;
+            c.getOut = Obj("GetOut", canvas).Inactive();
+            c.tagButton = ListButton("ItemButton", true);
+            c.shipPlace = Obj("ItemPlace", canvas);
+            c.G_COINS = T("Coins"); c.G_NAME = T("ItemName"); c.G_LV = T("ItemLV"); c.G_SR = T("ItemValue"); c.G_INF = T("ItemInfo");
+            c.G_IT = slots;
+            c.T_IT = Enumerable.Range(0, 3).Select(i => Label("SlotText" + i, canvas).GetComponent<Text>()).ToArray();
+        });
+    }
+
+    static void BuildDevelope()
+    {
+        var canvas = Canvas();
+        MessageLine(canvas);
+        Obj("QD", canvas).With<Toggle>();
+        var hangar = Hangar("Common09", canvas, 0);
+        DetailPanel(canvas, hangar.GetComponent<Self04_InfoPanel>().weaponPanel);
+    }
 }
