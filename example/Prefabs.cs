@@ -175,7 +175,7 @@ public class Prefabs
     /// <summary>Ship i: sizes, supply, class, rank, strength, stage and weapon sets vary with i.</summary>
     GameObject Ship(int i)
     {
-        int x = 1 + i % 2, y = 2 + i % 3, supply = 2 + i % 5;
+        int x = 1 + i % 2, y = 2 + i % 3, supply = 1 + i % 5;
         var ship = Hull($"{i}_Ship{i}_{x}_{y}_{supply}", x, y, "Untagged");
         var con = ship.GetComponent<Con01_Ship>();
         con.Cname = "艦" + i;

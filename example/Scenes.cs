@@ -115,7 +115,37 @@ public static partial class Host
             m.G_EC = new[] { Tog("English"), Tog("Chinese") };
         });
     }
-    static void BuildShipSetter() { }
+    /// <summary>The setup board's lower-left corner on the screen; the board is 10 x 36 units square.</summary>
+    public static readonly Vector2 SetupBoard = new Vector2(200, 180);
+
+    static void BuildShipSetter()
+    {
+        var canvas = Canvas();
+        MessageLine(canvas);
+        // The board's children are laid out from its lower-left corner, while the board reads its
+        // own position as its centre: its holder sits half a board down and left to join the two.
+        var holder = Obj("BoardHolder", canvas, -180, -180);
+        var block = Obj("Block", null, 0, 0, BlockSize, BlockSize);
+        block.With<Image>();
+        Obj("Fixed", block).Inactive();
+        Engine.MakePrefab(block);
+        var board = Obj("BoardPanel", holder, SetupBoard.x + 180, SetupBoard.y + 180, 360, 360);
+        ((RectTransform)board.transform).pivot = Vector2.zero;
+        board.With<BoxCollider2D>(b => { b.size = new Vector2(360, 360); b.offset = new Vector2(180, 180); });
+        board.With<Self00_BoardInitial>(b => { b.blockType = block; b.butBack = Obj("Back", canvas).Inactive(); });
+        Obj("PlacePanel", canvas, -520, 0);
+        Obj("ShipSet", canvas);
+        var hangar = Hangar("TagInfo", canvas, 1);
+        var panels = hangar.GetComponent<Self04_InfoPanel>().weaponPanel;
+        DetailPanel(canvas, panels);
+        Obj("InforPanel", canvas).With<Self04_InfoPanel>(p => p.weaponPanel = panels);
+        var drag = Obj("DragController", canvas);
+        drag.With<Con00_DragShape>(c => c.controllerMode = true);
+        drag.With<UI00_Ship_Button>(u => u.controllerMode = true);
+        hangar.GetComponent<Common09_buttonPuter>().controller = drag; // auto placement creates through it
+        var cost = Label("Cost_Text", canvas);
+        cost.With<UI04_Cost_Count>(c => { c.BFinish = Obj("Finish", canvas).Inactive(); c.BAuto = Obj("Auto", canvas); });
+    }
 
     /// <summary>The list button of the hangar and item screens.</summary>
     static GameObject ListButton(string name, bool item)

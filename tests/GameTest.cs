@@ -32,6 +32,33 @@ public abstract class GameTest : IDisposable
         Engine.Step(2);
     }
 
+    /// <summary>Presses the mouse at a point and holds it for a frame.</summary>
+    protected static void Press(Vector2 at) { Input.mousePosition = at; Input.Press(KeyCode.Mouse0); Engine.Step(); }
+
+    /// <summary>Moves the held mouse to a point over a few frames.</summary>
+    protected static void MoveTo(Vector2 to, int frames = 4)
+    {
+        Vector2 from = Input.mousePosition;
+        for (int i = 1; i <= frames; i++) { Input.mousePosition = from + (to - from) * (i / (float)frames); Engine.Step(); }
+    }
+
+    /// <summary>Releases the mouse where it is.</summary>
+    protected static void Release() { Input.Release(KeyCode.Mouse0); Engine.Step(); }
+
+    protected static void Drag(Vector2 from, Vector2 to) { Press(from); MoveTo(to); Release(); }
+
+    /// <summary>Chooses a mission on the map as the player does, then goes on to its next scene.</summary>
+    protected static void ChooseMission(string mission)
+    {
+        Host.Go("S02_Mission_Guide");
+        var map = Self08_GameInformation.MapCtrler;
+        for (int i = 0; i < 3 && !Obj(mission).activeInHierarchy; i++) { map.changeMap(false); Engine.Step(); }
+        Engine.Step();
+        Obj(mission).GetComponent<Self14_MissionData>().prepare_Battle();
+        map.deport();
+        Host.Go(Self08_GameInformation.NextScene);
+    }
+
     protected static GameObject Obj(string name) => GameObject.Find(name) ?? Engine.SceneObjects().FirstOrDefault(g => g.name == name);
     protected static T Find<T>() where T : Component => Engine.SceneObjects().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
     protected static string Text(string name) => Obj(name).GetComponent<Text>().text;
