@@ -38,7 +38,7 @@ public class Prefabs
         Shell = Obj("Shell", null, 0, 0, 8, 8);
         Shell.With<Common01_Projectile>(p =>
         {
-            p.type = 4; p.topSpeed = 300; p.acceleration = 30; p.explodeRange = 10;
+            p.type = 2; p.topSpeed = 300; p.acceleration = 30; p.explodeRange = 10;
             p.normalDamage = 40; p.weekDamage = 20; p.mustExplode = true; p.antiAir = false; p.antiSea = true;
         });
         Make(Shell);
@@ -83,7 +83,7 @@ public class Prefabs
 
         Weapons = new[]
         {
-            Turret("0_Cannon", t => { t.type = 4; t.projectile = true; t.nextCD = 1.5f; t.lostRange = 10; t.lostAngle = 2; t.sloted = Shell; }),
+            Turret("0_Cannon", t => { t.type = 4; t.projectile = true; t.nextCD = 1.5f; t.sloted = Shell; }),
             Turret("1_MachineGun", t => { t.type = 1; t.projectile = true; t.times = 3; t.timeGape = 0.1f; t.nextCD = 1; t.lostRange = 20; t.lostAngle = 4; t.sloted = Shell; }),
             Turret("2_Laser", t => { t.type = 10; t.specWeapon = true; t.spLaser = true; t.times = 0; t.nextCD = 2; t.sloted = Beam; }, "SPTurret"),
             Turret("3_Vertical", t => { t.type = 10; t.specWeapon = true; t.spVertical = true; t.times = 0; t.nextCD = 2; t.sloted = Beam; }, "SPTurret"),
@@ -157,7 +157,7 @@ public class Prefabs
         var ship = Obj(name, null, 0, 0, x * BlockSize, y * BlockSize).Tagged(tag);
         ship.With<Con01_Ship>();
         ship.With<Common03_HealthPoint>(h => { h.YSize = 4; h.enabled = false; });
-        ship.With<Const00_DrageEven>(c => { c.ARSET = ReferLine; c.SP0 = 1; c.time = 1; c.enabled = false; });
+        ship.With<Const00_DrageEven>(c => { c.ARSET = ReferLine; c.SP0 = tag == "Player2" ? 0 : 40; c.time = 5; c.enabled = false; });
         ship.With<Con00_DragShape>(c => c.enabled = false);
         ship.With<NetworkView>();
         ship.With<Connect05_Constructer>();
@@ -186,10 +186,10 @@ public class Prefabs
         int special = i switch
         {
             LaserShip => Laser, VerticalShip => Vertical, FighterShip => Fighter, ShieldShip => Generator,
-            AAShip => AA, BladeShip => BladeW, _ => MachineGun
+            AAShip => AA, BladeShip => BladeW, _ => Cannon
         };
         con.WeaponPos = new[] { new Vector3(0, y * 9, 0), new Vector3(0, -y * 9, 0) };
-        con.WeaponSlots = i % 2 == 0 ? new[] { special, Cannon, Cannon, MachineGun } : new[] { special, Cannon };
+        con.WeaponSlots = i % 2 == 0 ? new[] { special, Cannon, Cannon, MachineGun } : new[] { special, MachineGun };
         return Make(ship);
     }
 

@@ -228,7 +228,68 @@ public static partial class Host
             weaponPanels[i].With<UI06_Buttontoucher>(b => { b.controllerMode = k == 0; b.Shower = detail; });
         }
     }
-    static void BuildCombat() { }
+    /// <summary>The battle boards' centres on the screen: yours on the left, the enemy's on the right.</summary>
+    public static readonly Vector2 BoardS = new Vector2(320, 360), BoardC = new Vector2(960, 360);
+
+    /// <summary>A battle board: its ships stand in a container whose origin is the board's lower-left corner.</summary>
+    static GameObject Board(string name, string set, GameObject canvas, Vector2 at, bool server, string side)
+    {
+        var board = Obj(name, canvas, at.x, at.y, 360, 360);
+        board.With<BoxCollider2D>(b => b.size = new Vector2(360, 360));
+        var ships = Obj("Ships" + (server ? "S" : "C"), board, -180, -180).Tagged(side);
+        Obj(set, canvas, at.x, at.y, 360, 360).With<BoxCollider2D>(b => b.size = new Vector2(360, 360));
+        GameObject Warning(string n) { var w = Obj(n, board).Inactive(); w.With<RawImage>(); return w; }
+        board.With<Self05_GameBoard>(g =>
+        {
+            g.serverSide = server;
+            g.shower = Label("Shower" + name, canvas).GetComponent<Text>();
+            g.warningU = Warning("WarningU"); g.warningD = Warning("WarningD");
+            g.wtU = Tex("wtU"); g.wtD = Tex("wtD"); g.dtU = Tex("dtU"); g.dtD = Tex("dtD");
+            g.ATmark = Obj("TargetMark" + name, canvas).Inactive();
+            g.blockType = Obj("Block" + name, board).Inactive();
+            g.shipSet = ships;
+            g.frame = Obj("Frame" + name, board).Inactive();
+            g.frameE = Obj("FrameE" + name, board).Inactive();
+        });
+        return board;
+    }
+
+    static void BuildCombat()
+    {
+        var canvas = Canvas();
+        foreach (var n in new[] { "Canvas+2", "Canvas-1", "Canvas+3", "Canvas+5", "SetQ" }) Canvas(n);
+        MessageLine(canvas);
+        Board("BoardS", "SetS", canvas, BoardS, true, "Player1");
+        Board("BoardC", "SetC", canvas, BoardC, false, "Player2");
+        Obj("DragEven", canvas).With<Const00_DrageEven>(c => c.controller = true);
+        GameObject Panel(string n) { var p = Obj(n, canvas).Inactive(); p.With<RawImage>(); return p; }
+        var win = Panel("WinPanel");
+        win.With<UI_AnimationEven>();
+        var line = Obj("HorizonLine", canvas);
+        line.With<Animator>();
+        Label("Counter", canvas).With<UI_StartCounter>(u =>
+        {
+            u.teach = new[] { Obj("Teach0", canvas).Inactive(), Obj("Teach1", canvas).Inactive() };
+            u.horizionLine = line;
+            u.backGround = Obj("Background", canvas);
+            u.winP = win; u.lossP = Panel("LossPanel"); u.lightP = Obj("Light1", canvas).Inactive(); u.light2P = Obj("Light2", canvas).Inactive();
+        });
+        Obj("Clock", canvas).With<UI_Clock>(c => { c.shower = Label("ClockText", canvas).Inactive(); c.showerIF = Obj("ClockInfinity", canvas).Inactive(); });
+        var mega = Obj("BossBar", canvas);
+        mega.With<Self18_HealthPointMega>(m =>
+        {
+            m.HPColor = Obj("BossFill", mega, 0, 0, 300, 20).With<Image>();
+            m.HPText = Label("BossText", mega).GetComponent<Text>();
+        });
+        Label("NameLeft", canvas).With<UI_SetNameText>(n => n.isLeft = true);
+        Label("NameRight", canvas).With<UI_SetNameText>();
+        foreach (var (n, enemy, a) in new[] { ("MarkA", false, true), ("MarkB", false, false), ("EnemyMarkA", true, true), ("EnemyMarkB", true, false) })
+        {
+            var m = Obj(n, canvas);
+            m.With<RawImage>();
+            m.With<UI_TeamMarler>(t => { t.isEnemy = enemy; t.isA = a; });
+        }
+    }
     static void BuildEndScene() { }
     static void BuildRDCenter()
     {

@@ -92,10 +92,10 @@ public class ShopTests : GameTest
         G.shipLV[1] = 0;
         hangar.show_Type(1);
         Engine.Step();
-        hangar.show_This(Rows()[0]); // ship 1: machine gun, cannon
-        Assert.Equal("MachineGun", Obj("Weapon0").transform.Find("Caption").GetComponent<Text>().text);
+        hangar.show_This(Rows()[0]); // ship 1: cannon, machine gun
+        Assert.Equal("MachineGun", Obj("Weapon1").transform.Find("Caption").GetComponent<Text>().text);
         Assert.Equal("--", Obj("Weapon2").transform.Find("Caption").GetComponent<Text>().text);
-        Obj("Weapon0").GetComponent<UI06_Buttontoucher>().show_ID();
+        Obj("Weapon1").GetComponent<UI06_Buttontoucher>().show_ID();
         Assert.Equal("MachineGun", Host.TextOf("WName"));
         Assert.Equal("MachineGun(S)", Host.TextOf("WKind"));
         Assert.Equal("3", Host.TextOf("WTimes"));
@@ -104,10 +104,10 @@ public class ShopTests : GameTest
         Assert.Equal("40 / +20", Host.TextOf("WDamage"));
         Assert.Equal("10", Host.TextOf("WRange"));
         Assert.Equal("Cool Down：", Host.TextOf("CapCool"));
-        Obj("Weapon1").GetComponent<UI06_Buttontoucher>().show_ID();
+        Obj("Weapon0").GetComponent<UI06_Buttontoucher>().show_ID();
         Assert.Equal("NavalArtillery(QF)", Host.TextOf("WKind"));
         G.IsEnglish = false;
-        Obj("Weapon1").GetComponent<UI06_Buttontoucher>().show_ID();
+        Obj("Weapon0").GetComponent<UI06_Buttontoucher>().show_ID();
         Assert.Equal("快砲", Host.TextOf("WKind"));
         Assert.Equal("冷卻時間 :", Host.TextOf("CapCool"));
         Obj("Weapon3").GetComponent<UI06_Buttontoucher>().show_ID();
