@@ -290,7 +290,32 @@ public static partial class Host
             m.With<UI_TeamMarler>(t => { t.isEnemy = enemy; t.isA = a; });
         }
     }
-    static void BuildEndScene() { }
+    static void BuildEndScene()
+    {
+        var canvas = Canvas();
+        GameObject T(string n) => Label(n, canvas);
+        var type = Obj("MissionType", canvas);
+        Obj("Report", canvas).With<Self16_Report>(r =>
+        {
+            r.TFP = Obj("TheEnd", canvas).Inactive();
+            r.ShowTyper = type.With<RawImage>();
+            r.rewardText = Enumerable.Range(0, 13).Select(i => Tex("reward" + i)).ToArray();
+            r.reportB = T("ReportTitle"); r.enemyDB = T("Kills"); r.DRB = T("Left"); r.aircraftDB = T("Aircraft");
+            r.taitanDB = T("TitanKills"); r.hitB = T("Hits"); r.lostB = T("Lost"); r.actionB = T("Actions"); r.powerB = T("Experience");
+            r.timeB = T("TimeSpent"); r.SCB = T("Score"); r.basicRB = T("Pay"); r.bonusRB = T("Bonus"); r.rankBB = T("RankBonus");
+            r.DBB = T("KillBonus"); r.TDBB = T("TitanBonus"); r.supBB = T("SupportBonus"); r.VEB = T("Repair"); r.VLB = T("Losses");
+            r.TRB = T("Total"); r.NCB = T("CoinsBefore"); r.TCB = T("CoinsAfter");
+            r.rank = T("Rank");
+            r.rewardBox = Enumerable.Range(0, 6).Select(i =>
+            {
+                var box = Obj("Reward" + i, canvas);
+                Obj("Image", box).Tagged("Core").With<RawImage>();
+                Label("Caption", box).Tagged("CD");
+                Obj("Special", box).Tagged("UI").Inactive();
+                return box;
+            }).ToArray();
+        });
+    }
     static void BuildRDCenter()
     {
         var canvas = Canvas();

@@ -8,27 +8,6 @@ using I = Self17_ItemeInformation;
 /// <summary>Jobs 12, 13, 14 and 16: the battle, entered as the game does.</summary>
 public class BattleTests : GameTest
 {
-    /// <summary>Chooses a mission, fills the fleet with ship 0 (two cannons, supply 1) up to the mission's supply, saves it and enters the battle.</summary>
-    protected void EnterBattle(string mission, int stage = 9, int[] items = null)
-    {
-        UnityEngine.Random.InitState(7);
-        BootNamed();
-        G.StageLevel = stage;
-        G.shipLV[6] = -1;
-        G.shipLV[53] = -1;
-        if (items != null) { G.Item = items; foreach (int i in items) if (i >= 0) G.itemLV[i] = 0; }
-        ChooseMission(mission);
-        Find<Common09_buttonPuter>().random_Set();
-        Engine.Step();
-        Obj("BoardPanel").GetComponent<Self00_BoardInitial>().save_Board();
-        Host.Go("S05_CombatMode", withItems: true);
-    }
-
-    protected static void StartPlay() => Assert.True(Engine.StepUntil(() => !G.IsPause, 300));
-    protected static Common03_HealthPoint HP(GameObject ship) => ship.GetComponent<Common03_HealthPoint>();
-    protected static Vector2 Anchored(GameObject g) => ((RectTransform)g.transform).anchoredPosition;
-    protected static void Kill(GameObject ship) { HP(ship).realHP = 0; Engine.Step(20); }
-
     [Fact]
     public void Battle_counts_down_places_both_fleets_and_takes_orders()
     {

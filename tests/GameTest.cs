@@ -59,6 +59,27 @@ public abstract class GameTest : IDisposable
         Host.Go(Self08_GameInformation.NextScene);
     }
 
+    /// <summary>Chooses a mission, fills the fleet with ship 0 (two cannons, supply 1) up to the mission's supply, saves it and enters the battle.</summary>
+    protected void EnterBattle(string mission, int stage = 9, int[] items = null)
+    {
+        UnityEngine.Random.InitState(7);
+        BootNamed();
+        Self08_GameInformation.StageLevel = stage;
+        Self08_GameInformation.shipLV[6] = -1;
+        Self08_GameInformation.shipLV[53] = -1;
+        if (items != null) { Self08_GameInformation.Item = items; foreach (int i in items) if (i >= 0) Self08_GameInformation.itemLV[i] = 0; }
+        ChooseMission(mission);
+        Find<Common09_buttonPuter>().random_Set();
+        Engine.Step();
+        Obj("BoardPanel").GetComponent<Self00_BoardInitial>().save_Board();
+        Host.Go("S05_CombatMode", withItems: true);
+    }
+
+    protected static void StartPlay() => Assert.True(Engine.StepUntil(() => !Self08_GameInformation.IsPause, 300));
+    protected static Common03_HealthPoint HP(GameObject ship) => ship.GetComponent<Common03_HealthPoint>();
+    protected static Vector2 Anchored(GameObject g) => ((RectTransform)g.transform).anchoredPosition;
+    protected static void Kill(GameObject ship) { HP(ship).realHP = 0; Engine.Step(20); }
+
     protected static GameObject Obj(string name) => GameObject.Find(name) ?? Engine.SceneObjects().FirstOrDefault(g => g.name == name);
     protected static T Find<T>() where T : Component => Engine.SceneObjects().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
     protected static string Text(string name) => Obj(name).GetComponent<Text>().text;
