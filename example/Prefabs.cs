@@ -47,7 +47,7 @@ public class Prefabs
         Beam.With<Canvas>();
         Beam.With<Common10_SuperWeapon>(b =>
         {
-            b.damageing = true; b.normalDamage = 50; b.weekDamage = 20; b.explodeRange = 10;
+            b.damageing = false; b.normalDamage = 50; b.weekDamage = 20; b.explodeRange = 10;
             b.explode = Effects[0]; b.explodeW = Effects[5]; b.explodeSB = Effects[7]; b.explodeSR = Effects[8]; b.explodeSBR = Effects[9];
         });
         Make(Beam);
@@ -56,12 +56,15 @@ public class Prefabs
         Plane.layer = Layer("Plane");
         Plane.With<Canvas>();
         Plane.With<CircleCollider2D>(c => c.radius = 10);
-        Plane.With<Common08_HealthPointObj>(h => h.HP = 40);
+        Plane.With<Common08_HealthPointObj>(h => { h.HP = 40; h.enabled = false; });
+        var planeBar = Obj("Bar", Plane).Tagged("UI").Inactive();
+        planeBar.With<Canvas>();
+        Obj("Fill", planeBar, 0, 0, 20, 3).Tagged("UI").With<Image>();
         Plane.tag = "Plane";
         Plane.With<Common05_Plane>(p =>
         {
             p.topSpeed = 200; p.acceleration = 20; p.explodeRange = 12; p.times = 2; p.timeGape = 0.1f;
-            p.normalDamage = 30; p.weekDamage = 10; p.rota = 180;
+            p.normalDamage = 30; p.weekDamage = 10; p.rota = 180; p.smoke = Effects[0];
         });
         Make(Plane);
 
@@ -76,7 +79,7 @@ public class Prefabs
         Make(Shield);
 
         Missile = Obj("Missile", null, 0, 0, 6, 6);
-        Missile.With<Common07_Missile>(m => { m.topSpeed = 300; m.acceleration = 30; m.explodeRange = 10; m.normalDamage = 20; });
+        Missile.With<Common07_Missile>(m => { m.topSpeed = 300; m.acceleration = 30; m.explodeRange = 10; m.normalDamage = 20; m.rota = 360; });
         Make(Missile);
 
         Blade = Make(Obj("BladeArm"));
@@ -109,6 +112,7 @@ public class Prefabs
         Enemies = new[]
         {
             Enemy("0_A_1_2_0"), Enemy("1_A_2_3_1"), Enemy("2_A_1_3_2"), Enemy("3_B_2_4_5"), Enemy("4_S_1_2_1", sub: true),
+            Enemy("5_C_1_3_1", weapon: Fighter), Enemy("6_T_1_2_0", weapon: -1),
         };
 
         CargoEQ = Cargo("CargoEQ", 4); CargoCASH = Cargo("CargoCASH", 1); CargoEXP = Cargo("CargoEXP", 3);
@@ -193,14 +197,14 @@ public class Prefabs
         return Make(ship);
     }
 
-    GameObject Enemy(string name, bool sub = false)
+    GameObject Enemy(string name, bool sub = false, int weapon = Cannon)
     {
         var parts = name.Split('_');
         var ship = Hull(name, int.Parse(parts[2]), int.Parse(parts[3]), "Player2");
         var con = ship.GetComponent<Con01_Ship>();
         con.rank = 1;
-        con.WeaponPos = new[] { Vector3.zero };
-        con.WeaponSlots = new[] { Cannon };
+        con.WeaponPos = weapon < 0 ? new Vector3[0] : new[] { Vector3.zero };
+        con.WeaponSlots = weapon < 0 ? new int[0] : new[] { weapon };
         ship.GetComponent<Common03_HealthPoint>().isSub = sub;
         ship.GetComponent<Const00_DrageEven>().sub = sub;
         return Make(ship);
@@ -227,7 +231,11 @@ public class Prefabs
             d.name = "Defense" + k;
             d.transform.SetParent(port.transform, false);
             ((RectTransform)d.transform).anchoredPosition = new Vector2(-150, -100 + 200 * k);
+            d.layer = 8;
             d.With<Common03_HealthPoint>(h => h.initHP = 100);
+            var core = Obj("Core", d, 0, 0, 12, 12).Tagged("Core");
+            core.layer = Layer("Body");
+            core.With<CircleCollider2D>(c => c.radius = 8);
             d.SetActive(false);
             return d;
         }).ToArray();
@@ -237,6 +245,7 @@ public class Prefabs
         var fb = Obj("Body", facility, 0, 0, BlockSize, BlockSize).Tagged("Body");
         fb.layer = Layer("Body");
         fb.With<BoxCollider2D>(b => b.size = new Vector2(BlockSize, BlockSize));
+        facility.With<Common15_Distructor>(c => c.distruct = defense);
         facility.SetActive(false);
         port.With<Self15_PortInitial>(p =>
         {

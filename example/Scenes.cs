@@ -44,7 +44,7 @@ public static partial class Host
         });
         Mission(ctrlers[0], "7_Assault", 520, 64, "Com", m =>
         {
-            m.attackMode = true; m.pvcMode = 5; m.AIRank = 1; m.msupport = 20; m.esupport = 30; m.portNum = 0; m.enemyLimit = 3;
+            m.attackMode = true; m.pvcMode = 5; m.AIRank = 1; m.msupport = 20; m.esupport = 11; m.portNum = 0; m.enemyLimit = 3;
             m.wShip = new[] { 0, 1, 0 }; m.wPos = new[] { new Vector2(1, 6), new Vector2(4, 7), new Vector2(7, 6) }; m.wNum = new[] { 1, 1, 1 };
         });
         Mission(ctrlers[0], "8_Escape", 620, 64, "CD", m =>
@@ -61,6 +61,11 @@ public static partial class Host
         {
             m.infinityMode = true; m.pvcMode = 8; m.AIRank = 3; m.msupport = 25;
             m.wShip = new[] { 0 }; m.wPos = new[] { new Vector2(4, 6) }; m.wNum = new[] { 1 };
+        });
+        Mission(ctrlers[1], "11_Range", 370, 128, "Core", m =>
+        {
+            m.normalMode = true; m.pvcMode = 2; m.msupport = 20; m.carrier = true;
+            m.wShip = new[] { 6, 6, 5 }; m.wPos = new[] { new Vector2(1, 7), new Vector2(4, 4), new Vector2(7, 6) }; m.wNum = new[] { 1, 1, 1 };
         });
         Mission(ctrlers[1], "12_Lost", 420, 128, "Com", m => { m.retreatMode = true; m.msupport = 20; m.wShip = new[] { 0 }; m.wPos = new[] { new Vector2(4, 6) }; m.wNum = new[] { 1 }; });
         Mission(ctrlers[2], "20_Finale", 320, 192, "Core", m => { m.normalMode = true; m.titanMode = true; m.msupport = 30; m.wShip = new[] { 3 }; m.wPos = new[] { new Vector2(4, 6) }; m.wNum = new[] { 1 }; });
@@ -234,7 +239,7 @@ public static partial class Host
     /// <summary>A battle board: its ships stand in a container whose origin is the board's lower-left corner.</summary>
     static GameObject Board(string name, string set, GameObject canvas, Vector2 at, bool server, string side)
     {
-        var board = Obj(name, canvas, at.x, at.y, 360, 360);
+        var board = Obj(name, canvas, at.x, at.y, 360, 360).Tagged(side);
         board.With<BoxCollider2D>(b => b.size = new Vector2(360, 360));
         var ships = Obj("Ships" + (server ? "S" : "C"), board, -180, -180).Tagged(side);
         Obj(set, canvas, at.x, at.y, 360, 360).With<BoxCollider2D>(b => b.size = new Vector2(360, 360));
