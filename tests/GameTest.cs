@@ -12,7 +12,7 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string Dir = Path.Combine(Path.GetTempPath(), "naval-test-" + Guid.NewGuid().ToString("N"));
 
-    protected GameTest() { Debug.Echo = false; }
+    protected GameTest() { Debug.Echo = false; UnityEngine.Random.InitState(1); }
 
     public void Dispose()
     {

@@ -85,7 +85,7 @@ public class SetupTests : GameTest
         Obj("BoardPanel").GetComponent<Self00_BoardInitial>().save_Board();
         var ids = G.Data.get_shipData();
         Assert.Equal(ships, ids.Length);
-        Assert.Equal(2, ids.Count(id => id == 7));
+        Assert.True(ids.Count(id => id == 7) >= 2); // the two dragged, and any the auto fill chose
         Assert.Contains(3, G.Data.get_faceData());
         Assert.Contains(new Vector2(36 * 5, 36 * 5 + 18), G.Data.get_posData()); // the turned ship, in the board's own space
         Assert.Empty(Placed());
