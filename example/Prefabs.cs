@@ -56,6 +56,7 @@ public class Prefabs
         Plane.layer = Layer("Plane");
         Plane.With<Canvas>();
         Plane.With<CircleCollider2D>(c => c.radius = 10);
+        Plane.With<NetworkView>();
         Plane.With<Common08_HealthPointObj>(h => { h.HP = 40; h.enabled = false; });
         var planeBar = Obj("Bar", Plane).Tagged("UI").Inactive();
         planeBar.With<Canvas>();

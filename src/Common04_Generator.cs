@@ -35,6 +35,11 @@ public class Common04_Generator : MonoBehaviour
 			GetComponent<NetworkView>().RPC("OrderDamage",RPCMode.Others,num);
 		}
 	}
+	[RPC]
+	void OrderDamage(int num)
+	{
+		set_Damage(num);
+	}
 	public void recover()
 	{
 		// Clamps at energyMax: energy 95, recover 10, max 100 gives 100.
