@@ -128,6 +128,8 @@ public class BattleTests : GameTest
         Assert.Equal(0 + 4 * 5, G.AIBonus);
         Assert.Equal(4, G.SAIRank);
         Assert.Equal("CHALDEA NAVY LV: 51", Text("ShowerBoardC"));
+        Engine.Step();
+        Assert.Equal("CHALDEA NAVY LV: 51", Text("NameRight"));
         StartPlay();
         foreach (var e in G.ComFleet) Kill(e);
         Assert.Equal(52, G.Wave);

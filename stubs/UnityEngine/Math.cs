@@ -132,7 +132,7 @@ namespace UnityEngine
         public static float Min(float a, float b) => Math.Min(a, b);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float MoveTowards(float current, float target, float maxDelta)
-            => Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
+            => Math.Abs(target - current) <= maxDelta ? target : current + (target - current >= 0 ? 1 : -1) * maxDelta;
     }
 
     public static class Random
