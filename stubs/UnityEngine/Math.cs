@@ -141,6 +141,7 @@ namespace UnityEngine
         /// <summary>A test may seed the generator for a repeatable run.</summary>
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        /// <summary>Both ends included, as Unity's.</summary>
+        public static float Range(float min, float max) => min + (float)(rng.Next(0, 1 << 24) / (double)((1 << 24) - 1)) * (max - min);
     }
 }
