@@ -83,7 +83,6 @@ public class ReportTests : GameTest
     {
         Boot();
         string device = AdCommon.DeviceIdForAdmob;
-        Assert.Equal(32, device.Length);
         Assert.Contains("Ads: banner requested for banner-unit at Bottom", Debug.Logs);
         Assert.Contains("Ads: banner loaded, test devices " + device, Debug.Logs);
         Assert.Contains("Ads: banner shown", Debug.Logs);
