@@ -280,7 +280,6 @@ namespace UnityEngine
         public static bool Echo = true;
         public static bool isDebugBuild => true;
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Write("Warning: " + message);
         public static void LogError(object message) => Write("Error: " + message);
         public static void LogException(Exception e) => Write("Exception: " + e);
         static void Write(string line) { logs.Add(line); if (Echo) Console.WriteLine(line); }
@@ -297,7 +296,6 @@ namespace UnityEngine
         public static void Release(KeyCode key) { held.Remove(key); up.Add(key); }
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
         internal static void EndFrame() { down.Clear(); up.Clear(); }
         internal static void Clear() { held.Clear(); EndFrame(); mousePosition = Vector3.zero; }

@@ -3,25 +3,22 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width = 64, height = 64;
     }
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public sealed class Canvas : Behaviour
     {
         public bool overrideSorting;
-        public int sortingOrder;
     }
 
     public sealed class Animator : Behaviour
     {
         /// <summary>The last state played; clips are not run.</summary>
         public string state = "";
-        public float speed = 1;
         public void Play(string stateName) { state = stateName; }
     }
 

@@ -9,7 +9,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RPC : Attribute { }
 
-    public enum RPCMode { Server, Others, OthersBuffered, All, AllBuffered }
+    public enum RPCMode { Others }
 
     public sealed class NetworkView : Behaviour
     {

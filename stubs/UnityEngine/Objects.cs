@@ -81,8 +81,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
+        internal Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponentInChildren<T>()
         {
             foreach (var go in Engine.Tree(this))
@@ -94,8 +93,6 @@ namespace UnityEngine
             for (Transform t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
             return default;
         }
-        public bool CompareTag(string t) => tag == t;
-
         /// <summary>The first active object of the scene with this name; "a/b" walks a path.</summary>
         public static GameObject Find(string name)
         {
@@ -120,11 +117,8 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public bool CompareTag(string t) => go.tag == t;
     }
 
     public class Behaviour : Component
@@ -140,14 +134,13 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled => on && go.activeInHierarchy;
+        internal bool isActiveAndEnabled => on && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time)
             => Engine.timers.Add(new Engine.Timer { owner = this, due = Time.time + time, method = methodName });
-        public void CancelInvoke() => Engine.timers.RemoveAll(t => t.owner == this);
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var co = new Coroutine { owner = this, routine = routine };
@@ -155,8 +148,6 @@ namespace UnityEngine
             if (!co.done) Engine.coroutines.Add(co);
             return co;
         }
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class Coroutine
@@ -167,17 +158,9 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
 }

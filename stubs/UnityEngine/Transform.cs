@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parentT;
@@ -67,8 +65,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 up => rotation * new Vector3(0, 1, 0);
-        public Vector3 right => rotation * new Vector3(1, 0, 0);
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -85,8 +81,6 @@ namespace UnityEngine
             rotation = Quaternion.Euler(0, 0, rotation.eulerAngles.z + axis.z * angle);
         }
         public void Translate(Vector3 translation) => position += rotation * translation;
-        public void Translate(Vector3 translation, Space space)
-            => position += space == Space.Self ? rotation * translation : translation;
     }
 
     public sealed class RectTransform : Transform
