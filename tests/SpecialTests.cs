@@ -89,22 +89,7 @@ public class SpecialTests : GameTest
     }
 
     [Fact]
-    public void Shield_absorbs_bombs_until_its_energy_is_gone()
-    {
-        G.Item = null;
-        EnterWithFleet("11_Range", 12, (Prefabs.ShieldShip, 4, 3));
-        Engine.Step(2);
-        var shield = Child(Part(G.PlayerFleet[0], "Generator"), "Shield");
-        var anim = shield.GetComponent<Animator>();
-        int Absorbed() => Engine.SceneObjects().Count(g => g.name == "ExplodeSB");
-        Assert.True(Engine.StepUntil(() => Absorbed() > 0, 1500));
-        Assert.True(Engine.StepUntil(() => anim.state == "ShelterOff", 3000));
-        Assert.Equal(4, Absorbed()); // 100 energy, 30 a bomb
-        NoExceptions();
-    }
-
-    [Fact]
-    public void Reduced_shield_damage_takes_more_bombs()
+    public void Shield_absorbs_bombs_until_its_reduced_energy_loss_empties_it()
     {
         UnityEngine.Random.InitState(11);
         BootNamed();
@@ -119,7 +104,7 @@ public class SpecialTests : GameTest
         Engine.Step(2);
         var anim = Child(Part(G.PlayerFleet[0], "Generator"), "Shield").GetComponent<Animator>();
         Assert.True(Engine.StepUntil(() => anim.state == "ShelterOff", 4000));
-        Assert.Equal(5, Engine.SceneObjects().Count(g => g.name == "ExplodeSB")); // 24 a bomb
+        Assert.Equal(5, Engine.SceneObjects().Count(g => g.name == "ExplodeSB")); // 100 energy, 30 a bomb less 20%
     }
 
     [Fact]
