@@ -80,15 +80,15 @@ public class Prefabs
         Make(Shield);
 
         Missile = Obj("Missile", null, 0, 0, 6, 6);
-        Missile.With<Common07_Missile>(m => { m.topSpeed = 300; m.acceleration = 30; m.explodeRange = 10; m.normalDamage = 20; m.rota = 360; });
+        Missile.With<Common07_Missile>(m => { m.topSpeed = 300; m.acceleration = 30; m.explodeRange = 10; m.normalDamage = 20; m.rota = 240; });
         Make(Missile);
 
         Blade = Make(Obj("BladeArm"));
 
         Weapons = new[]
         {
-            Turret("0_Cannon", t => { t.type = 4; t.projectile = true; t.nextCD = 1.5f; t.sloted = Shell; }),
-            Turret("1_MachineGun", t => { t.type = 1; t.projectile = true; t.times = 3; t.timeGape = 0.1f; t.nextCD = 1; t.lostRange = 20; t.lostAngle = 4; t.sloted = Shell; }),
+            Turret("0_Cannon", t => { t.type = 4; t.projectile = true; t.nextCD = 1.5f; t.ammoAsk = 4; t.sloted = Shell; }),
+            Turret("1_MachineGun", t => { t.type = 1; t.projectile = true; t.times = 3; t.ammoAsk = 12; t.timeGape = 0.1f; t.nextCD = 1; t.lostRange = 20; t.lostAngle = 4; t.sloted = Shell; }),
             Turret("2_Laser", t => { t.type = 10; t.specWeapon = true; t.spLaser = true; t.times = 0; t.nextCD = 2; t.sloted = Beam; }, "SPTurret"),
             Turret("3_Vertical", t => { t.type = 10; t.specWeapon = true; t.spVertical = true; t.times = 0; t.nextCD = 2; t.sloted = Beam; }, "SPTurret"),
             Turret("4_Fighter", t => { t.type = 0; t.specWeapon = true; t.spJetter = true; t.times = 0; t.timeGape = 1; t.sloted = Plane; }, "Jetter"),
@@ -162,7 +162,7 @@ public class Prefabs
         var ship = Obj(name, null, 0, 0, x * BlockSize, y * BlockSize).Tagged(tag);
         ship.With<Con01_Ship>();
         ship.With<Common03_HealthPoint>(h => { h.YSize = 4; h.enabled = false; });
-        ship.With<Const00_DrageEven>(c => { c.ARSET = ReferLine; c.SP0 = tag == "Player2" ? 0 : 40; c.time = 5; c.enabled = false; });
+        ship.With<Const00_DrageEven>(c => { c.ARSET = ReferLine; c.SP0 = 40; c.time = 5; c.enabled = false; });
         ship.With<Con00_DragShape>(c => c.enabled = false);
         ship.With<NetworkView>();
         ship.With<Connect05_Constructer>();

@@ -59,7 +59,7 @@ public static partial class Host
         });
         Mission(ctrlers[1], "10_Endless", 320, 128, "Com", m =>
         {
-            m.infinityMode = true; m.pvcMode = 8; m.AIRank = 3; m.msupport = 25;
+            m.infinityMode = true; m.pvcMode = 8; m.AIRank = 3; m.msupport = 25; m.mRewards = 0;
             m.wShip = new[] { 0 }; m.wPos = new[] { new Vector2(4, 6) }; m.wNum = new[] { 1 };
         });
         Mission(ctrlers[1], "11_Range", 370, 128, "Core", m =>

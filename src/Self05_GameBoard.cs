@@ -655,6 +655,8 @@ public class Self05_GameBoard : MonoBehaviour
 			ans = Regex.Split(demu.name, "_", RegexOptions.IgnoreCase);
 
 			_type = int.Parse(ans[2]);
+			// A ship wider than the lanes left from _posi takes the last lanes it fits.
+			if (_posi + _type > Self08_GameInformation.shipChanelU.Length) { _posi = Self08_GameInformation.shipChanelU.Length - _type; }
 
 			demu.transform.SetParent(shipSet.transform);
 			demu.GetComponent<Common03_HealthPoint>().enabled = true;

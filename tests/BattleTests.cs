@@ -87,6 +87,7 @@ public class BattleTests : GameTest
         Assert.True(Engine.StepUntil(() => hull.Where((h, i) => !h || h.realHP < full[i]).Any(), 1500));
         var hit = hull.Select((h, i) => (h, i)).First(x => x.h && x.h.realHP < full[x.i]);
         Assert.Equal(0, (full[hit.i] - hit.h.realHP) % 32, 1); // 40 less 20%
+        Assert.False(Logged("Ammo bug")); // each pool covers the shells in flight
 
         // Clearing a wave brings the next; clearing the last wins.
         foreach (var e in G.ComFleet) Kill(e);
@@ -113,6 +114,8 @@ public class BattleTests : GameTest
         Assert.NotSame(gone, G.ComFleet[1]);
         Assert.Equal("Player2", G.ComFleet[1].tag);
         Assert.Equal(1, G.EDestroy);
+        var comer = G.ComFleet[1]; // placed off the board, it sails in
+        Assert.True(Engine.StepUntil(() => comer && Anchored(comer).y > 0 && Anchored(comer).y < 360, 600));
 
         // Infinity: the ladder replays its waves and upgrades at every 10th and 50th.
         UnityEngine.Random.InitState(3);
@@ -131,6 +134,7 @@ public class BattleTests : GameTest
         Engine.Step();
         Assert.Equal("CHALDEA NAVY LV: 51", Text("NameRight"));
         StartPlay();
+        Assert.True(Engine.StepUntil(() => G.ComFleet.All(e => e && Anchored(e).y > 0 && Anchored(e).y < 360), 600));
         foreach (var e in G.ComFleet) Kill(e);
         Assert.Equal(52, G.Wave);
         Assert.Equal(51, G.CoinN);

@@ -63,7 +63,7 @@ public class ReportTests : GameTest
     }
 
     [Fact]
-    public void Lost_battle_pays_nothing_but_costs()
+    public void Lost_battle_pays_only_costs_and_infinity_pays_for_waves_cleared()
     {
         EnterBattle("5_Harbor", stage: 5);
         StartPlay();
@@ -75,6 +75,19 @@ public class ReportTests : GameTest
         Assert.Equal(coins - 1500, G.CoinS);
         Assert.Equal(5, G.StageLevel);
         Assert.Equal(1, G.PlayerLevel);
+
+        // An infinity run ends as a win and pays from the waves cleared: none pays nothing.
+        EnterBattle("10_Endless", stage: 21);
+        StartPlay();
+        EndBattle(false);
+        Assert.Equal("00s", Text("Pay"));
+        EnterBattle("10_Endless", stage: 21);
+        StartPlay();
+        foreach (var e in G.ComFleet) Kill(e);
+        foreach (var e in G.ComFleet) Kill(e);
+        Assert.Equal(3, G.Wave);
+        EndBattle(false);
+        Assert.Equal("1,120s", Text("Pay")); // Rewards 0.4 x 1 + 2 = 2 after wave 2: 2 x 2 x 30 + 1000
         NoExceptions();
     }
 

@@ -78,8 +78,9 @@ public class SpecialTests : GameTest
 
         var second = G.ComFleet[1];
         full = HP(second).realHP;
+        second.GetComponent<Const00_DrageEven>().enabled = false; // held still: the strike lands where it is aimed
         Drag(At(vertical), At(second));
-        Assert.True(Engine.StepUntil(() => HP(second).realHP < full, 600));
+        Assert.True(Engine.StepUntil(() => !second || HP(second).realHP < full, 600)); // hurt, or sunk at once
 
         var blade = Part(G.PlayerFleet[2], "SPTurret").transform;
         float angle = blade.eulerAngles.z;
