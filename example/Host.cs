@@ -60,11 +60,11 @@ public static partial class Host
         return up;
     }
 
-    /// <summary>Loads a scene through the game's own fade, as a button that calls next_Scene would.</summary>
-    public static void Go(string scene, bool withItems = false)
+    /// <summary>Loads a scene through the game's own fade, as the player's scene buttons do: through
+    /// next_Scene2, which also sets the equipped items' effects.</summary>
+    public static void Go(string scene)
     {
-        var sw = Self08_GameInformation.Data.GetComponent<Con02_Scene_Switch>();
-        if (withItems) sw.next_Scene2(scene); else sw.next_Scene(scene);
+        Self08_GameInformation.Data.GetComponent<Con02_Scene_Switch>().next_Scene2(scene);
         Engine.StepUntil(() => Application.loadedLevelName == scene, 500);
         Engine.Step(2);
     }

@@ -326,6 +326,7 @@ public static partial class Host
         var canvas = Canvas();
         MessageLine(canvas);
         Obj("QD", canvas).With<Toggle>();
+        Obj("Confirm", canvas).Inactive(); // the dialog that buy_This(GameObject) opens; its "yes" calls buy_This()
         var go = Obj("Common13", canvas);
         Obj("List", go, 0, 0, 200, 252).Tagged("UI");
         GameObject T(string n) => Label(n, canvas);
@@ -354,6 +355,7 @@ public static partial class Host
         var canvas = Canvas();
         MessageLine(canvas);
         Obj("QD", canvas).With<Toggle>();
+        Obj("Confirm", canvas).Inactive(); // the dialog that buy_This(GameObject) opens; its "yes" calls buy_This()
         var hangar = Hangar("Common09", canvas, 0);
         DetailPanel(canvas, hangar.GetComponent<Self04_InfoPanel>().weaponPanel);
     }

@@ -126,7 +126,7 @@ public class BattleTests : GameTest
         Find<Common09_buttonPuter>().random_Set();
         Engine.Step();
         Obj("BoardPanel").GetComponent<Self00_BoardInitial>().save_Board();
-        Host.Go("S05_CombatMode", withItems: true);
+        Host.Go("S05_CombatMode");
         Assert.Equal(51, G.Wave);
         Assert.Equal(0 + 4 * 5, G.AIBonus);
         Assert.Equal(4, G.SAIRank);

@@ -72,7 +72,7 @@ public abstract class GameTest : IDisposable
         Find<Common09_buttonPuter>().random_Set();
         Engine.Step();
         Obj("BoardPanel").GetComponent<Self00_BoardInitial>().save_Board();
-        Host.Go("S05_CombatMode", withItems: true);
+        Host.Go("S05_CombatMode");
     }
 
     protected static void StartPlay() => Assert.True(Engine.StepUntil(() => !Self08_GameInformation.IsPause, 300));

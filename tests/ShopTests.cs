@@ -38,7 +38,7 @@ public class ShopTests : GameTest
         G.CoinS = 100000;
         hangar.show_This(rows[0]);
         Assert.True(Obj("Controller").activeSelf);
-        var confirm = Obj("LightB");
+        var confirm = Obj("Confirm");
         hangar.buy_This(confirm);
         Assert.True(confirm.activeSelf);
         Assert.Equal(-1, G.shipLV[1]);
@@ -86,13 +86,14 @@ public class ShopTests : GameTest
     public void Weapon_detail_shows_a_turret_or_nothing()
     {
         BootNamed();
-        Host.Go("S07_Develope");
-        I.setting(); // as after a battle has been entered: the stability and damage tables are set
-        var hangar = Find<Common09_buttonPuter>();
         G.shipLV[1] = 0;
+        Host.Go("S07_Develope"); // a fresh save: no battle has set the item tables yet
+        var hangar = Find<Common09_buttonPuter>();
         hangar.show_Type(1);
         Engine.Step();
         hangar.show_This(Rows()[0]); // ship 1: cannon, machine gun
+        Assert.Equal("2000", Host.TextOf("ShipSpeed"));
+        Assert.Equal("400", Host.TextOf("ShipAcc"));
         Assert.Equal("MachineGun", Obj("Weapon1").transform.Find("Caption").GetComponent<Text>().text);
         Assert.Equal("--", Obj("Weapon2").transform.Find("Caption").GetComponent<Text>().text);
         Obj("Weapon1").GetComponent<UI06_Buttontoucher>().show_ID();
@@ -130,7 +131,10 @@ public class ShopTests : GameTest
         lab.show_This(rows[2]);
         lab.upgrade_This();
         Assert.Equal("50,000 - 200,000 = -150,000", Host.TextOf("CostShower"));
-        lab.buy_This(); // too few coins
+        var confirm = Obj("Confirm");
+        lab.buy_This(confirm); // quick develop off: the dialog asks first
+        Assert.True(confirm.activeSelf);
+        lab.buy_This(); // its "yes", with too few coins
         Assert.Equal(2, G.itemLV[8]);
         G.CoinS = 300000;
         lab.buy_This();
@@ -158,15 +162,15 @@ public class ShopTests : GameTest
         lab.clear_All();
         Assert.Equal(new[] { -1, -1, -1 }, G.Item);
 
-        // Entering the battle sets the items' effects from neutral values.
+        // Each scene change sets the equipped items' effects from neutral values.
         G.Item = new[] { 4, 19, 23 };
         G.itemLV[19] = 0;
         G.itemLV[23] = 1;
-        Self17_ItemeInformation.setting();
+        Host.Go("S02_Base");
         Assert.Equal(0.8f, I.D_ReduceShipP, 3);
         Assert.Equal(10 + 15, I.A_IncreaseAmmoNN[1]);
         G.Item = new[] { -1, -1, -1 };
-        G.Data.GetComponent<Con02_Scene_Switch>().next_Scene2("S02_Base");
+        Host.Go("S02_Base");
         Assert.Equal(1f, I.D_ReduceShipP);
         Assert.Equal(0, I.A_IncreaseAmmoNN[1]);
         NoExceptions();

@@ -20,7 +20,7 @@ public class SpecialTests : GameTest
             return new Vector2(36 * s.i + 18 * int.Parse(size[2]), 36 * s.j + 18 * int.Parse(size[3]));
         }).ToArray();
         G.Data.set_ShipData(fleet.Select(s => s.id).ToArray(), pos, fleet.Select(_ => 1).ToArray());
-        Host.Go("S05_CombatMode", withItems: true);
+        Host.Go("S05_CombatMode");
         StartPlay();
     }
 
@@ -100,7 +100,7 @@ public class SpecialTests : GameTest
         G.shipLV[Prefabs.ShieldShip] = 0;
         ChooseMission("11_Range");
         G.Data.set_ShipData(new[] { Prefabs.ShieldShip }, new[] { new Vector2(36 * 4 + 36, 36 * 3 + 72) }, new[] { 1 });
-        Host.Go("S05_CombatMode", withItems: true);
+        Host.Go("S05_CombatMode");
         StartPlay();
         Engine.Step(2);
         var anim = Child(Part(G.PlayerFleet[0], "Generator"), "Shield").GetComponent<Animator>();
