@@ -8,6 +8,8 @@ using I = Self17_ItemeInformation;
 /// <summary>Jobs 12, 13, 14 and 16: the battle, entered as the game does.</summary>
 public class BattleTests : GameTest
 {
+    static bool OnBoard(GameObject ship) => ship && Anchored(ship).y > 0 && Anchored(ship).y < 360;
+
     [Fact]
     public void Battle_counts_down_places_both_fleets_and_takes_orders()
     {
@@ -115,7 +117,7 @@ public class BattleTests : GameTest
         Assert.Equal("Player2", G.ComFleet[1].tag);
         Assert.Equal(1, G.EDestroy);
         var comer = G.ComFleet[1]; // placed off the board, it sails in
-        Assert.True(Engine.StepUntil(() => comer && Anchored(comer).y > 0 && Anchored(comer).y < 360, 600));
+        Assert.True(Engine.StepUntil(() => OnBoard(comer), 600));
 
         // Infinity: the ladder replays its waves and upgrades at every 10th and 50th.
         UnityEngine.Random.InitState(3);
@@ -134,7 +136,7 @@ public class BattleTests : GameTest
         Engine.Step();
         Assert.Equal("CHALDEA NAVY LV: 51", Text("NameRight"));
         StartPlay();
-        Assert.True(Engine.StepUntil(() => G.ComFleet.All(e => e && Anchored(e).y > 0 && Anchored(e).y < 360), 600));
+        Assert.True(Engine.StepUntil(() => G.ComFleet.All(OnBoard), 600));
         foreach (var e in G.ComFleet) Kill(e);
         Assert.Equal(52, G.Wave);
         Assert.Equal(51, G.CoinN);
