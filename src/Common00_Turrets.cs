@@ -86,10 +86,6 @@ public class Common00_Turrets : MonoBehaviour
 	void Start ()
 	{
 		
-		// Shells land between (1 - lostRange%) and (1 + lostRange%) of the horizontal distance to
-		// the target; for example, lostRange 20 gives (0.8, 1.2).
-		lostRangeV = new Vector2 (1 - lostRange * 0.01f, 1 + lostRange * 0.01f);
-
 		if (Application.loadedLevel == 6) {
 
 			if (type == 10) {
@@ -100,6 +96,10 @@ public class Common00_Turrets : MonoBehaviour
 			if (transform.parent.tag == Self08_GameInformation.PlayerTag) {
 				set_Bonus ();
 			}
+
+			// Shells land between (1 - lostRange%) and (1 + lostRange%) of the horizontal distance
+			// to the target, after set_Bonus; for example, lostRange 20 gives (0.8, 1.2).
+			lostRangeV = new Vector2 (1 - lostRange * 0.01f, 1 + lostRange * 0.01f);
 
 			CD = nextCD;
 

@@ -49,11 +49,12 @@ public class Common01_Projectile : MonoBehaviour {
 
   /// <summary>
   /// The blast effects are separate scene objects under canvases, so they are removed with the
-  /// projectile. reExplodeC is not removed here.
+  /// projectile.
   /// </summary>
   void OnDestroy() {
     Destroy(reExplodeE);
     Destroy(reExplodeW);
+    Destroy(reExplodeC);
   }
 
   // Use this for initialization
@@ -70,19 +71,16 @@ public class Common01_Projectile : MonoBehaviour {
     topSpeed *= Self08_GameInformation.ScaleOff * (1 + topSpeedPlus);
 
     // exType indexes the A_ and D_ bonus tables: 0 mine, 1 torpedo-like, 2 powder, 3 none. It is
-    // set here only in level 6; get_Damage sets it too, so init() before either of them leaves
-    // exType at -1, which indexes out of range.
-    if (Application.loadedLevel == 6) {
-      if (type == 0) {
-        exType = 0;
-      } else if (type == 1 || type == 2 || type == 3 || type == 5 || type == 6 || type == 11) {
-        exType = 1;
-      } else if (type == 4) {
-        exType = 2;
-      } else {
-        exType = 3;
-        Debug.Log("err 01");
-      }
+    // set here in every level, so init() always finds it; get_Damage sets it too.
+    if (type == 0) {
+      exType = 0;
+    } else if (type == 1 || type == 2 || type == 3 || type == 5 || type == 6 || type == 11) {
+      exType = 1;
+    } else if (type == 4) {
+      exType = 2;
+    } else {
+      exType = 3;
+      Debug.Log("err 01");
     }
   } // End Awake()
 
@@ -91,8 +89,7 @@ public class Common01_Projectile : MonoBehaviour {
    * </summary>
    */
   public string get_Damage() {
-    // Recomputes exType, because the display may be asked for outside level 6 where Awake left it
-    // unset.
+    // Recomputes exType, because the display is asked of the prefab, which Awake has not run on.
     if (type == 0) {
       exType = 0;
     } else if (type == 1 || type == 2 || type == 3 || type == 5 || type == 6 || type == 11) {

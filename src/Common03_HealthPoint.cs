@@ -449,7 +449,7 @@ public class Common03_HealthPoint : MonoBehaviour {
                 // half, red is full and green fades.
                 HPColor.color = new Color(1.5f - realHP / maxHP, 1f, 0f, 1f);
             } else {
-                HPColor.color = new Color(1f, realHP / (maxHP - 0.5f), 0f, 1f);
+                HPColor.color = new Color(1f, realHP / (maxHP * 0.5f), 0f, 1f);
             }
         }
     } // End set_Damage

@@ -49,6 +49,7 @@ public class Common05_Plane : MonoBehaviour
 			for(int i=0;i<exList.Length;i++)
 			{
 				Destroy(exList[i]);
+				Destroy(excList[i]);
 			}
 		}
 	}
@@ -62,8 +63,9 @@ public class Common05_Plane : MonoBehaviour
 	}
 	public string get_Damage()
 	{
-		// Shows base 18 plus the bonus; normalDamage 6 with normalPlus 0.5 displays 36.
-		return (int)((18+normalDamage)* (1+normalPlus))+ " / +"+((int)((18+weekDamage) * (1+weekPlus)*Self17_ItemeInformation.A_IncreaseAmmoWP[4]))+"";
+		// Shows the bonus and then the base 18, as Start applies them; normalDamage 6 with
+		// normalPlus 0.5 displays 27.
+		return ((int)(normalDamage* (1+normalPlus))+18)+ " / +"+((int)(((int)(weekDamage * (1+weekPlus))+18)*Self17_ItemeInformation.A_IncreaseAmmoWP[4]))+"";
 	}
 	public string get_Times()
 	{
@@ -85,11 +87,12 @@ public class Common05_Plane : MonoBehaviour
 			explodeRange=(int)(explodeRange * (1+rangePlus));
 			normalDamage=(int)(normalDamage * (1+normalPlus));
 			weekDamage=(int)(weekDamage * (1+weekPlus));
-			// One pooled effect per drop; ammoAsk, when nonzero, overrides times as the pool size.
+			// One pooled effect per drop, counting the player's extra drops; ammoAsk, when nonzero,
+			// overrides times as the pool size.
 			if(ammoAsk==0)
 			{
-				exList=new GameObject[times];
-				excList=new GameObject[times];
+				exList=new GameObject[times+(int)Self17_ItemeInformation.A_FireNumPLN];
+				excList=new GameObject[times+(int)Self17_ItemeInformation.A_FireNumPLN];
 			}
 			else if(ammoAsk!=0)
 			{
@@ -117,8 +120,6 @@ public class Common05_Plane : MonoBehaviour
 				weekDamage+=18;
 				GetComponent<CircleCollider2D>().radius*=Self17_ItemeInformation.D_AvoidP;
 				rRota=- rota;
-				// times grows after the pool was sized, so with ammoAsk 0 the salvo can exceed the
-				// pool and extra drops show no effect.
 				times+=(int)Self17_ItemeInformation.A_FireNumPLN;
 				weekDamage=(int)(weekDamage*Self17_ItemeInformation.A_IncreaseAmmoWP[4]);
 			}

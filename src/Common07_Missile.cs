@@ -24,9 +24,13 @@ public class Common07_Missile : MonoBehaviour
 		topSpeed*=Self08_GameInformation.ScaleOff;
 		if(Self08_GameInformation.PlayerTag=="Player1")
 		{
-			// rRota stays 0 unless the local player is Player1, in which case the missile does not
-			// turn.
 			rRota=- rota;
+		}
+		else
+		{
+			// Any other local player turns the opposite way; either way the missile turns until it
+			// faces its target.
+			rRota=rota;
 		}
 	}
 	public void set_TGT(Transform target)
@@ -60,9 +64,8 @@ public class Common07_Missile : MonoBehaviour
 				{
 					speed=speed<topSpeed?speed+acceleration:topSpeed;
 					transform.Translate(speed *Vector2.right * Time.deltaTime);
-					// Raw degree difference without wrapping; headings near 0/360 can read as
-					// large errors and keep turning.
-					if(Mathf.Abs(transform.localEulerAngles.z-PointRotation2(transform.position,TGT.position))>5)
+					// The difference is wrapped, so headings either side of 0/360 read as close.
+					if(Mathf.Abs(Mathf.DeltaAngle(transform.localEulerAngles.z,PointRotation2(transform.position,TGT.position)))>5)
 					{
 						transform.Rotate(new Vector3(0,0,Time.deltaTime*rRota*1.5f));
 					}

@@ -533,16 +533,19 @@ public class Common09_buttonPuter : MonoBehaviour
 	
 	/// <summary>
 	/// Keeps picking owned ships at random, about 9 in 20 chance per cheaper ship, and takes an
-	/// exact-fit ship every time. It loops until Cost is no longer positive.
+	/// exact-fit ship every time. It loops until Cost is no longer positive, or no owned ship fits
+	/// what is left.
 	/// </summary>
 	public void random_Set(){
-		while(UI04_Cost_Count.Cost > 0){
+		bool fits = true;
+		while(UI04_Cost_Count.Cost > 0 && fits){
+			fits = false;
 			for(int i=0; i<randSUP.Length; i++){
 				if(randSUP[i] < UI04_Cost_Count.Cost){
+					fits = true;
 					if(Random.Range(0,20) > 10){
 						controller.GetComponent<UI00_Ship_Button>().create(randID[i]);
-						// Assigns a negative value instead of subtracting; the loop only ends if
-						// the Cost setter treats this as a deduction.
+						// The Cost setter adds the value, so a negative value deducts the supply.
 						UI04_Cost_Count.Cost = -randSUP[i];
 					}
 				}
@@ -624,21 +627,23 @@ public class Common09_buttonPuter : MonoBehaviour
 					}
 				}
 				show_Att(showing);
-				// At the era cap the upgrade is masked; the cost line below is still rewritten for
-				// the next level.
+				// At the era cap the upgrade is masked; otherwise the cost line is rewritten for the
+				// next level.
 				if(Self08_GameInformation.shipLV[buyID] >= Self08_GameInformation.age * 30){
 					T_Shower.text = "--";
 					T_Shower.color = word;
 					upMask.SetActive(true);
 					controller.SetActive(false);
 				}
-				T_Shower.text = string.Format("{0:0,0}",Self08_GameInformation.CoinS) +" - "+ string.Format("{0:0,0}",(int)(Self08_GameInformation.ShipCost[buyID] * 0.1f * Mathf.Pow(tempRate,Self08_GameInformation.shipLV[buyID]))) +" = "+ string.Format("{0:0,0}",Self08_GameInformation.CoinS - (int)(Self08_GameInformation.ShipCost[buyID] * 0.1f * Mathf.Pow(tempRate,Self08_GameInformation.shipLV[buyID])));
-				if(Self08_GameInformation.CoinS - (int)(Self08_GameInformation.ShipCost[buyID] * 0.1f * Mathf.Pow(tempRate,Self08_GameInformation.shipLV[buyID])) < 0){
-					T_Shower.color = errColor;
-					controller.SetActive(false);
+				else{
+					T_Shower.text = string.Format("{0:0,0}",Self08_GameInformation.CoinS) +" - "+ string.Format("{0:0,0}",(int)(Self08_GameInformation.ShipCost[buyID] * 0.1f * Mathf.Pow(tempRate,Self08_GameInformation.shipLV[buyID]))) +" = "+ string.Format("{0:0,0}",Self08_GameInformation.CoinS - (int)(Self08_GameInformation.ShipCost[buyID] * 0.1f * Mathf.Pow(tempRate,Self08_GameInformation.shipLV[buyID])));
+					if(Self08_GameInformation.CoinS - (int)(Self08_GameInformation.ShipCost[buyID] * 0.1f * Mathf.Pow(tempRate,Self08_GameInformation.shipLV[buyID])) < 0){
+						T_Shower.color = errColor;
+						controller.SetActive(false);
+					}
+					else
+						T_Shower.color = word;
 				}
-				else
-					T_Shower.color = word;
 				
 				// Plays the upgrade light effect.
 				lightB.SetActive(true);

@@ -120,6 +120,7 @@ public class Common14_MarkPuter : MonoBehaviour {
 					// The button name holds the emblem id; show_This parses it back with
 					// int.Parse.
 					list[j].name = tempid[j].ToString();
+					listID[j] = tempid[j];
 					foreach (Transform t in list[j].transform){
 						if (t.name == "Name"){
 							t.GetComponent<RawImage>().texture = tempList[j];
@@ -240,8 +241,7 @@ public class Common14_MarkPuter : MonoBehaviour {
 	public void buy_This(){
 		if (Self08_GameInformation.upgrade_ThisItem(standarCost,buyID,tempRate)) {
 			Self08_GameInformation.Print.set_Text("Develope complete !");
-			// listID is created in show_Type but never filled, so each entry is 0 and only buyID 0
-			// can match.
+			// listID holds each button's id, as show_Type filled it.
 			if (listID != null) {
 				for (int i=0;i<listID.Length;i++){
 					if (listID[i] == buyID){

@@ -323,7 +323,9 @@ public class Const00_DrageEven : MonoBehaviour {
                     }
                 }
                 else if (Input.GetKeyUp(KeyCode.Mouse0)) {
-                    
+                    // Released outside both boards: the drag ends with no order.
+                    G_IsDraging = null;
+                    Destroy(referLine);
                 }
             }
 

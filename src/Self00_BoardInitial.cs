@@ -144,9 +144,9 @@ public class Self00_BoardInitial : MonoBehaviour
         bool placed = false;
         while (!placed)
         {
-            // Here i ranges below 10 - xSize and j up to 10 - ySize; with exclusive max bounds in
-            // auto_Put, column 10 - xSize is never tried while the last row is.
-            for (int i = 0; i < 10 - xSize; i++)
+            // i and j range up to 10 - xSize and 10 - ySize; auto_Put takes exclusive max bounds, so
+            // the last column and row are tried.
+            for (int i = 0; i <= 10 - xSize; i++)
             {
                 for (int j = 0; j <= 10 - ySize; j++)
                 {

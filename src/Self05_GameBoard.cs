@@ -461,7 +461,7 @@ public class Self05_GameBoard : MonoBehaviour
 
 		GameObject demu;
 
-		int i, k, faceData = 0;
+		int i, k, faceData = 1;
 
 		GameObject[] fleetBook = new GameObject[shipData.Length];
 

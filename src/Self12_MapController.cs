@@ -126,6 +126,7 @@ public class Self12_MapController : MonoBehaviour {
         for (int i = misCtrler.Length - 1; i > 0; i--) {
             // Every misCtrler name must parse as an int, or int.Parse throws.
             if (Self08_GameInformation.StageLevel > int.Parse(misCtrler[i].name)) {
+                misMap[page].SetActive(false);
                 page = i - 1;
                 next_Page();
                 break;
@@ -184,11 +185,11 @@ public class Self12_MapController : MonoBehaviour {
         mapName.text = Self08_GameInformation.IsEnglish ? misMap[page].name : cName[page];
         if (page == 0) {
             TouralBut.SetActive(true);
+            MissionBut.SetActive(true);
         }
         else {
             TouralBut.SetActive(false);
-            // MissionBut is hidden on later pages, but going back to page 0 does not show it
-            // again.
+            // MissionBut is hidden on later pages and shown again on page 0.
             MissionBut.SetActive(false);
         }
         misMap[page].SetActive(true);

@@ -77,7 +77,7 @@ public class Self16_Report : MonoBehaviour
         lostB.GetComponent<Text>().text = "x" + Self08_GameInformation.SDestroy.ToString();
         taitanDB.GetComponent<Text>().text = "x" + Self08_GameInformation.TDestroy.ToString();
         DRB.GetComponent<Text>().text = Self08_GameInformation.LeftRate.ToString() + "%";
-        actionB.GetComponent<Text>().text = ((int)(Self08_GameInformation.actions / Self08_GameInformation.timePath) * 60).ToString() + "apm";
+        actionB.GetComponent<Text>().text = ((int)(Self08_GameInformation.actions / Self08_GameInformation.timePath * 60)).ToString() + "apm";
         timeB.GetComponent<Text>().text = string.Format("{0:0,0}", (int)Self08_GameInformation.timePath) + "s";
         hitB.GetComponent<Text>().text = Self08_GameInformation.hitTimes.ToString();
 

@@ -183,7 +183,7 @@ public class Self17_ItemeInformation : MonoBehaviour {
 			now = Self08_GameInformation.Item[i];
 			if(now >= 0){
 				// Creates the item prefab off-screen at (-200, -200) only to read its value and
-				// valuePlus.
+				// valuePlus; it is destroyed once read.
 				counting = (Instantiate(Self08_GameInformation.ItemSet[now], new Vector2(-200f, -200f), Quaternion.identity) as GameObject).GetComponent<Common12_item>();
 				
 				// Each item ID changes exactly one field. Equipping several items that target the
@@ -260,7 +260,7 @@ public class Self17_ItemeInformation : MonoBehaviour {
 					A_IncreaseAmmoWP[1] += PercentCount (now, counting);
 					break;
 				case 23:
-					A_IncreaseAmmoNN[1] += NumCount (now, counting);
+					A_IncreaseAmmoWN[1] += NumCount (now, counting);
 					break;
 				case 24:
 					A_IcreaseAttTitamP += PercentCount (now, counting);
@@ -435,6 +435,7 @@ public class Self17_ItemeInformation : MonoBehaviour {
 					Debug.Log(i + "Error!");
 					break;
 				}
+				Destroy(counting.gameObject);
 			}
 			else{
 			}

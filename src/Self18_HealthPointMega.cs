@@ -49,7 +49,7 @@ public class Self18_HealthPointMega : MonoBehaviour {
 				HPColor.color = new Color (1.5f - realHP / maxHP, 1, 0, 1);
 			}
 			else{
-				HPColor.color = new Color (1f, realHP / (maxHP - 0.5f), 0, 1f);
+				HPColor.color = new Color (1f, realHP / (maxHP * 0.5f), 0, 1f);
 			}
 		}
 		else{

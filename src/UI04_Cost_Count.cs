@@ -43,9 +43,9 @@ public class UI04_Cost_Count  : MonoBehaviour{
 			return cost;
 		}
 		set{
-			// A positive value is a refund and lowers the ship count. Any other value, including
-			// 0, raises it. Placing a ship passes a negative cost.
-			Self08_GameInformation.shipNum = value > 0 ? Self08_GameInformation.shipNum - 1 : Self08_GameInformation.shipNum + 1;
+			// A positive value is a refund and lowers the ship count. Placing a ship passes a
+			// negative cost and raises it; 0 leaves it.
+			Self08_GameInformation.shipNum = value > 0 ? Self08_GameInformation.shipNum - 1 : value < 0 ? Self08_GameInformation.shipNum + 1 : Self08_GameInformation.shipNum;
 			cost += value;
 			if(Self08_GameInformation.IsEnglish){
 				thisText.text = "Supply : " + cost.ToString();
@@ -82,7 +82,7 @@ public class UI04_Cost_Count  : MonoBehaviour{
 	
 	public void ready () {
 		waiting = false;
-		// Assigning 0 re-runs the setter so the button state updates. It also adds 1 to shipNum.
+		// Assigning 0 re-runs the setter so the button state updates.
 		Cost = 0;
 	}
 }

@@ -46,9 +46,10 @@ public class MapTests : GameTest
         map.changeMap(true);
         Assert.True(Shown("10"));
         map.changeMap(GameObject.Find("Home"));
-        Assert.True(Shown("0") && Shown("CHAPTER 1") && Shown("TouralBut"));
+        Assert.True(Shown("0") && Shown("CHAPTER 1") && Shown("TouralBut") && Shown("MissionBut"));
         map.changeMap(); // the highest page below the stage
         Assert.True(Shown("20"));
+        Assert.False(Shown("CHAPTER 1") || Shown("CHAPTER 2"));
         NoExceptions();
     }
 

@@ -11,7 +11,7 @@ public class ReportTests : GameTest
     void EndBattle(bool win)
     {
         G.Data.GetComponent<Connect02_GameConnect>().set_Winner(win);
-        G.timePath = 100; G.hitTimes = 10; G.LeftRate = 20;
+        G.timePath = 100; G.hitTimes = 10; G.LeftRate = 20; G.actions = 50;
         G.EDestroy = 30; G.TDestroy = 1; G.SDestroy = 2;
         G.RepairCost = 1000; G.DestroyCost = 500;
         Obj("WinPanel").GetComponent<UI_AnimationEven>().endScene();
@@ -41,6 +41,7 @@ public class ReportTests : GameTest
         Assert.Equal(string.Format("{0:0,0}s", coins), Text("CoinsBefore"));
         Assert.Equal(coins + 5859, G.CoinS);
         Assert.Equal("x30", Text("Kills"));
+        Assert.Equal("30apm", Text("Actions")); // 50 actions in 100 s
 
         Assert.Equal(6, G.StageLevel);
         Assert.Equal("NEW CHAPTER", Caption(0));

@@ -89,6 +89,13 @@ public class SetupTests : GameTest
         Assert.Contains(3, G.Data.get_faceData());
         Assert.Contains(new Vector2(36 * 5, 36 * 5 + 18), G.Data.get_posData()); // the turned ship, in the board's own space
         Assert.Empty(Placed());
+
+        // With only ship 7 owned, the auto fill stops when the supply left is below its 3.
+        G.shipLV[0] = G.shipLV[6] = G.shipLV[53] = -1;
+        ChooseMission("1_Training");
+        Assert.True(System.Threading.Tasks.Task.Run(Find<Common09_buttonPuter>().random_Set).Wait(10000));
+        Assert.Equal(1, UI04_Cost_Count.Cost);
+        Assert.Equal(3, G.shipNum);
         NoExceptions();
     }
 

@@ -168,7 +168,8 @@ public class ShopTests : GameTest
         G.itemLV[23] = 1;
         Host.Go("S02_Base");
         Assert.Equal(0.8f, I.D_ReduceShipP, 3);
-        Assert.Equal(10 + 15, I.A_IncreaseAmmoNN[1]);
+        Assert.Equal(10, I.A_IncreaseAmmoNN[1]);
+        Assert.Equal(15, I.A_IncreaseAmmoWN[1]);
         G.Item = new[] { -1, -1, -1 };
         Host.Go("S02_Base");
         Assert.Equal(1f, I.D_ReduceShipP);

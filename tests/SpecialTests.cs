@@ -42,9 +42,11 @@ public class SpecialTests : GameTest
         Assert.True(Engine.StepUntil(() => HP(dummy).realHP < full, 800));
         Assert.Contains(full - HP(dummy).realHP, new[] { 48f, 28f, 76f }); // 30 + 18 a body, 10 + 18 a core
 
-        // With your plane shot down, its ship has none to send.
+        // With your plane shot down, its ship has none to send, and its two drops' effects go with it.
+        int cores = Engine.SceneObjects().Count(g => g.name == "ExplodeC");
         Part(Part(carrier, "Jetter"), "Plane").GetComponent<Common08_HealthPointObj>().damege_Ship(1000);
         Engine.Step(2);
+        Assert.Equal(cores - 2, Engine.SceneObjects().Count(g => g.name == "ExplodeC"));
         Drag(At(carrier), At(dummy));
         Assert.Equal("Fighter is rebuilding!", Message);
 
@@ -95,7 +97,8 @@ public class SpecialTests : GameTest
         UnityEngine.Random.InitState(11);
         BootNamed();
         G.itemLV[14] = 2; // shield damage -20%
-        G.Item = new[] { 14, -1, -1 };
+        G.itemLV[45] = 2; // machine gun range spread -20%
+        G.Item = new[] { 14, 45, -1 };
         G.StageLevel = 12;
         G.shipLV[Prefabs.ShieldShip] = 0;
         ChooseMission("11_Range");
@@ -106,6 +109,10 @@ public class SpecialTests : GameTest
         var anim = Child(Part(G.PlayerFleet[0], "Generator"), "Shield").GetComponent<Animator>();
         Assert.True(Engine.StepUntil(() => anim.state == "ShelterOff", 4000));
         Assert.Equal(5, Engine.SceneObjects().Count(g => g.name == "ExplodeSB")); // 100 energy, 30 a bomb less 20%
+
+        var gun = Part(G.PlayerFleet[0], "Turret").GetComponent<Common00_Turrets>();
+        var band = (Vector2)typeof(Common00_Turrets).GetField("lostRangeV", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(gun);
+        Assert.Equal(new Vector2(0.84f, 1.16f), band); // shells land within 16%, not 20%, of the distance
     }
 
     [Fact]
@@ -146,7 +153,7 @@ public class SpecialTests : GameTest
         Kill(defense[0]); // 5 for a core
         Assert.Equal("5 / 11", Text("BossText"));
         var fill = Obj("BossFill").GetComponent<UnityEngine.UI.Image>();
-        Assert.Equal(new Color(1, 5 / (11 - 0.5f), 0, 1), fill.color);
+        Assert.Equal(new Color(1, 5 / (11 * 0.5f), 0, 1), fill.color); // green fades from 1 at half
         Assert.False(Obj("WinPanel").activeSelf);
         Kill(defense[1]);
         Assert.Equal("0 / 11", Text("BossText"));

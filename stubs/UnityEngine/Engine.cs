@@ -92,8 +92,8 @@ namespace UnityEngine
                 Physics2D.Triggers(touching);
                 foreach (var b in AllBehaviours().ToList())
                     if (b.isActiveAndEnabled && !b.destroyed) Send(b, "OnGUI");
-                foreach (var o in destroyQueue.ToList()) DestroyNow(o);
-                destroyQueue.Clear();
+                // Objects destroyed from an OnDestroy go in the same frame.
+                while (destroyQueue.Count > 0) { var queued = destroyQueue.ToList(); destroyQueue.Clear(); foreach (var o in queued) DestroyNow(o); }
                 if (pendingLevel != null) { string n = pendingLevel; pendingLevel = null; LoadNow(n); }
                 Input.EndFrame();
             }
