@@ -534,7 +534,7 @@ public class Common00_Turrets : MonoBehaviour
 		float radangle = Mathf.Atan2 (dy, dx);
 		// The result is in degrees, with 0 pointing along +x. Callers subtract 90 because the
 		// turret sprite faces up.
-		float angle = (radangle / 3.1415927f) * 180;
+		float angle = (radangle / Mathf.PI) * 180;
 
 		return angle;
 	}
