@@ -112,8 +112,8 @@ public class Const00_DrageEven : MonoBehaviour {
         // SP0Plus 5 becomes 2 × 1.6 = 3.2.
         if (Application.loadedLevel != 0 && !controller)
         {
-            SP0 = SP0 * (1 + (float)SP0Plus * 0.12f);
-            time = time * (1 + (float)timePlus * 0.2f);
+            SP0 = SP0 * (1 + SP0Plus * 0.12f);
+            time = time * (1 + timePlus * 0.2f);
             //這個速度是給敵方船隻(CPU+PVP下)用的測試速度
             basicSpeed = SP0 * time;
 

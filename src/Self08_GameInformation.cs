@@ -319,7 +319,7 @@ public class Self08_GameInformation : MonoBehaviour
 			if(PlayerFleet[i]!=null)
 			{
 				int n = PlayerFleet[i].GetComponent<Con01_Ship>().get_ID();
-				RepairCost += (int)(ShipCost[n] * (0.01f + 0.0002f * (float)shipLV[n]) * (float)PlayerFleet[i].GetComponent<Common03_HealthPoint>().get_DamageRate());
+				RepairCost += (int)(ShipCost[n] * (0.01f + 0.0002f * shipLV[n]) * PlayerFleet[i].GetComponent<Common03_HealthPoint>().get_DamageRate());
 				destroyed += PlayerFleet[i].GetComponent<Con01_Ship>().get_SUP();
 			}
 			i++;
@@ -337,7 +337,7 @@ public class Self08_GameInformation : MonoBehaviour
 			if(PlayerFleet[i]!=null && PlayerFleet[i]!=last)
 			{
 				int n = PlayerFleet[i].GetComponent<Con01_Ship>().get_ID();
-				RepairCost += (int)(ShipCost[n] * (0.01f + 0.0002f * (float)shipLV[n]) * (float)PlayerFleet[i].GetComponent<Common03_HealthPoint>().get_DamageRate());
+				RepairCost += (int)(ShipCost[n] * (0.01f + 0.0002f * shipLV[n]) * PlayerFleet[i].GetComponent<Common03_HealthPoint>().get_DamageRate());
 				destroyed += PlayerFleet[i].GetComponent<Con01_Ship>().get_SUP();
 			}
 			i++;
@@ -493,7 +493,7 @@ public class Self08_GameInformation : MonoBehaviour
 
 			infinityUpgrade();
 			// For example, Rewards 100 after wave 7 gives 40+7 = 47.
-			Rewards = (int)((float)Rewards * 0.4f) + Wave;
+			Rewards = (int)(Rewards * 0.4f) + Wave;
 		}
 		Wave ++;
 

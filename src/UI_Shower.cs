@@ -36,7 +36,7 @@ public class UI_Shower : MonoBehaviour {
 				// The next level needs 500 + level * 500 experience, e.g. 2000 at level 3.
 				GetComponent<Text>().text = Self08_GameInformation.PlayereEXP + " / " + (500 + (Self08_GameInformation.PlayerLevel * 500));
             }
-            float percentEXP = ((float)Self08_GameInformation.PlayereEXP / (float)(500 + (Self08_GameInformation.PlayerLevel * 500)) * 100f);
+            float percentEXP = ((float)Self08_GameInformation.PlayereEXP / (500 + (Self08_GameInformation.PlayerLevel * 500)) * 100f);
 			foreach(Transform t in transform){
 				// Children must be named by integers, or int.Parse throws; child k lights at 5k
 				// percent, e.g. child 10 at 50%. At max level every child lights.
