@@ -565,18 +565,18 @@ public class Self08_GameInformation : MonoBehaviour
 			}
 			i++;
 		}
-		int[] array = new int[num];
+		int[] shipIDs = new int[num];
 		i = 0;
 		while (i<ComFleetWave.Length) 
 		{
 			if(ComFleetWave[i] == waveNum)
 			{
-				array[j] = ComFleetID[i];
+				shipIDs[j] = ComFleetID[i];
 				j++;
 			}
 			i++;
 		}
-		return array;
+		return shipIDs;
 	}
 
 	public static Vector2[] get_posData (int waveNum)
@@ -592,18 +592,18 @@ public class Self08_GameInformation : MonoBehaviour
 			}
 			i++;
 		}
-		Vector2[] array = new Vector2[num];
+		Vector2[] positions = new Vector2[num];
 		i = 0;
 		while (i<ComFleetWave.Length) 
 		{
 			if(ComFleetWave[i] == waveNum)
 			{
-				array[j] = ComFleetPos[i];
+				positions[j] = ComFleetPos[i];
 				j++;
 			}
 			i++;
 		}
-		return array;
+		return positions;
 	}
 	
 	public static bool isAlliy(String check)
