@@ -5,7 +5,7 @@ using Xunit;
 using G = Self08_GameInformation;
 using I = Self17_ItemeInformation;
 
-/// <summary>Jobs 12, 13, 14 and 16: the battle, entered as the game does.</summary>
+/// <summary>The battle, entered as the game does.</summary>
 public class BattleTests : GameTest
 {
     static bool OnBoard(GameObject ship) => ship && Anchored(ship).y > 0 && Anchored(ship).y < 360;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using G = Self08_GameInformation;
 
-/// <summary>Jobs 6, 7 and 8: settings, mission map and mission briefing.</summary>
+/// <summary>Settings, mission map and mission briefing.</summary>
 public class MapTests : GameTest
 {
     static bool Shown(string name) => GameObject.Find(name) != null;

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using G = Self08_GameInformation;
 
-/// <summary>Job 19: online messages reach the peer's [RPC] methods through the loopback.</summary>
+/// <summary>Online messages reach the peer's [RPC] methods through the loopback.</summary>
 public class OnlineTests : GameTest
 {
     static Connect02_GameConnect Connect => G.Data.GetComponent<Connect02_GameConnect>();

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using G = Self08_GameInformation;
 
-/// <summary>Jobs 17 and 18: the after-action report, and the ads.</summary>
+/// <summary>The after-action report, and the ads.</summary>
 public class ReportTests : GameTest
 {
     /// <summary>Ends the battle as the game does and sets its results as the battle leaves them.</summary>

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using G = Self08_GameInformation;
 
-/// <summary>Job 11: fleet setup, as a player does it with the mouse.</summary>
+/// <summary>Fleet setup, as a player does it with the mouse.</summary>
 public class SetupTests : GameTest
 {
     static Vector2 Cell(int i, int j) => Host.SetupBoard + new Vector2(36 * i + 18, 36 * j + 18);

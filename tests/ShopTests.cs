@@ -5,7 +5,7 @@ using Xunit;
 using G = Self08_GameInformation;
 using I = Self17_ItemeInformation;
 
-/// <summary>Jobs 9 and 10: ship development and the item lab.</summary>
+/// <summary>Ship development and the item lab.</summary>
 public class ShopTests : GameTest
 {
     static GameObject[] Rows() => Obj("List").transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g).ToArray();

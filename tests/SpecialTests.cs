@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using G = Self08_GameInformation;
 
-/// <summary>Job 15: aircraft, AA, super weapons, shields, ports, the boss bar and linked destruction.</summary>
+/// <summary>Aircraft, AA, super weapons, shields, ports, the boss bar and linked destruction.</summary>
 public class SpecialTests : GameTest
 {
     /// <summary>Enters a mission's battle with a fleet laid out as the setup leaves it: (ship id, lower-left cell).</summary>

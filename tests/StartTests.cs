@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using G = Self08_GameInformation;
 
-/// <summary>Jobs 1 to 5 and 20: opening, saved progress, first launch, start screen, supply, prefs.</summary>
+/// <summary>Opening, saved progress, first launch, start screen, supply, prefs.</summary>
 public class StartTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using G = Self08_GameInformation;
 
-/// <summary>Job 21: the small widgets, each placed in the start scene as a scene would hold it.</summary>
+/// <summary>The small widgets, each placed in the start scene as a scene would hold it.</summary>
 public class WidgetTests : GameTest
 {
     [Fact]
