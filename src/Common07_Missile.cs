@@ -44,8 +44,8 @@ public class Common07_Missile : MonoBehaviour
 		{
 			// Zero-speed missiles act as instant flak: placed up to 10 scaled units right and
 			// below the target, then detonated.
-			float dictance=10*Self08_GameInformation.ScaleOff;
-			transform.position=new Vector2(TGT.position.x+Random.Range(0,dictance),TGT.position.y+Random.Range(0,-dictance));
+			float distance=10*Self08_GameInformation.ScaleOff;
+			transform.position=new Vector2(TGT.position.x+Random.Range(0,distance),TGT.position.y+Random.Range(0,-distance));
 			ExplodeA();
 		}
 	}

@@ -203,9 +203,9 @@ public class Common09_buttonPuter : MonoBehaviour
 								child.GetComponent<Text>().text = Self08_GameInformation.shipLV[listID[i]].ToString();
 							}
 							else if(mode == 1 && child.name == "SUPPLY"){
-								Text ab = child.GetComponent<Text>();
-								int bc = int.Parse(info[4]);
-								ab.text = bc.ToString();
+								Text supplyText = child.GetComponent<Text>();
+								int supply = int.Parse(info[4]);
+								supplyText.text = supply.ToString();
 							}
 							else if(child.name == "LV"){
 								child.gameObject.SetActive(true);

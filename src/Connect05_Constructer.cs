@@ -3,10 +3,6 @@ using UnityEngine;
 //v0.4.6	增加泊塢移到連線
 public class Connect05_Constructer : MonoBehaviour {
 
-	public Connect05_Constructer ()
-	{
-	}
-
 	/// <summary>
 	/// tgt is the name of a scene object; Construct throws if no object has that name.
 	/// </summary>

@@ -2,26 +2,26 @@ using UnityEngine;
 
 public class Gun : MonoBehaviour {
 
-    Vector2 op;
-    float a = 0.3f;
+    Vector2 startPos;
+    float step = 0.3f;
 
 	void Start () {
 
         /** 縮放 **/
-        a *= Self08_GameInformation.ScaleOff;
+        step *= Self08_GameInformation.ScaleOff;
 
-        op = transform.position;
+        startPos = transform.position;
     }
 	
 	// Update is called once per frame
 	void Update () {
-        // Below y 0 the gun rises by a each frame; once at or above 0 it returns to its starting
+        // Below y 0 the gun rises by step each frame; once at or above 0 it returns to its starting
         // position.
         if (transform.position.y < 0)
-            transform.position = new Vector2(transform.position.x, transform.position.y + a);
+            transform.position = new Vector2(transform.position.x, transform.position.y + step);
         else
         {
-            transform.position = op;
+            transform.position = startPos;
         }
 	}
 }

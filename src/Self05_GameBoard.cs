@@ -418,12 +418,12 @@ public class Self05_GameBoard : MonoBehaviour
 
 		int i;
 		Vector2[] posDATA = new Vector2[ans];
-		int upAh = 13;
-		int kaeriDeu = 1;
+		int baseRow = 13;
+		int direction = 1;
 		if (UnityEngine.Random.Range(0, 10) > 5)
 		{
-			kaeriDeu = -1;
-			upAh = -3;
+			direction = -1;
+			baseRow = -3;
 		}
 		if (posDATA.Length > 0)
 		{
@@ -432,12 +432,12 @@ public class Self05_GameBoard : MonoBehaviour
 				if (i < 5)
 				{
 					posDATA[i].x = i * 2;
-					posDATA[i].y = upAh + kaeriDeu * UnityEngine.Random.Range(0, 3);
+					posDATA[i].y = baseRow + direction * UnityEngine.Random.Range(0, 3);
 				}
 				else
 				{
 					posDATA[i].x = i * 2;
-					posDATA[i].y = upAh + kaeriDeu * UnityEngine.Random.Range(7, 10);
+					posDATA[i].y = baseRow + direction * UnityEngine.Random.Range(7, 10);
 				}
 			}
 			return posDATA;

@@ -10,17 +10,17 @@ public class Self06_Serialization
     {
         MemoryStream mStream = new MemoryStream();
         binaryFormatter.Serialize(mStream, obj);//BinaryFormatterにデータを変換させる
-        string path = System.Convert.ToBase64String(mStream.ToArray());
-        PlayerPrefs.SetString(saveTag, path);
+        string encoded = System.Convert.ToBase64String(mStream.ToArray());
+        PlayerPrefs.SetString(saveTag, encoded);
     }
     public static object Load(string saveTag)
     {
-        string path = PlayerPrefs.GetString(saveTag);
-        if (path == string.Empty)
+        string encoded = PlayerPrefs.GetString(saveTag);
+        if (encoded == string.Empty)
         {
             return null;
         }
-        MemoryStream mStream = new MemoryStream(System.Convert.FromBase64String(path));
+        MemoryStream mStream = new MemoryStream(System.Convert.FromBase64String(encoded));
         return binaryFormatter.Deserialize(mStream);
     }
 }

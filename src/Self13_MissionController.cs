@@ -11,9 +11,9 @@ public class Self13_MissionController : MonoBehaviour {
         // Activates each mission whose number is at most StageLevel. A name without a numeric
         // prefix throws.
         foreach (Transform mis in transform) {
-            string[] num = Regex.Split(mis.name, "_", RegexOptions.IgnoreCase);
-            int j = int.Parse(num[0]);
-            if (j <= Self08_GameInformation.StageLevel) {
+            string[] parts = Regex.Split(mis.name, "_", RegexOptions.IgnoreCase);
+            int number = int.Parse(parts[0]);
+            if (number <= Self08_GameInformation.StageLevel) {
                 mis.gameObject.SetActive(true);
             }
         }

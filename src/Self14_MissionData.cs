@@ -53,8 +53,8 @@ public class Self14_MissionData : MonoBehaviour {
     /// retreat, attack, infinity.
     /// </summary>
     void Awake() {
-        string[] num = Regex.Split(name, "_", RegexOptions.IgnoreCase);
-        ID = int.Parse(num[0]);
+        string[] parts = Regex.Split(name, "_", RegexOptions.IgnoreCase);
+        ID = int.Parse(parts[0]);
         foreach (Transform childT in transform) {
             if (childT.tag == "UI") {
                 foreach(Transform ss in childT.transform) {
@@ -98,7 +98,7 @@ public class Self14_MissionData : MonoBehaviour {
                     else if (ss.name == "Text") {
                         // The label shows the title part of the name. A name with no "_" throws
                         // IndexOutOfRange here.
-                        ss.GetComponent<Text>().text = num[1];
+                        ss.GetComponent<Text>().text = parts[1];
                     }
                 }
             }
@@ -108,8 +108,8 @@ public class Self14_MissionData : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        string[] num = Regex.Split(name, "_", RegexOptions.IgnoreCase);
-        ID = int.Parse(num[0]);
+        string[] parts = Regex.Split(name, "_", RegexOptions.IgnoreCase);
+        ID = int.Parse(parts[0]);
         // AIRank 0 to 5 picks the danger label. fleetRank is shown 1-based, so fleetRank 2 shows
         // "LV.3".
         if (AIRank == 0) {

@@ -51,9 +51,9 @@ public class Self15_PortInitial : MonoBehaviour {
                 facility[Self08_GameInformation.PortPlace].GetComponent<Common03_HealthPoint>().setTGT(true);
             }
             else {
-                int tpi = Random.Range(0, facility.Length);
-                facility[tpi].SetActive(true);
-                facility[tpi].GetComponent<Common03_HealthPoint>().setTGT(true);
+                int facilityIndex = Random.Range(0, facility.Length);
+                facility[facilityIndex].SetActive(true);
+                facility[facilityIndex].GetComponent<Common03_HealthPoint>().setTGT(true);
             }
         }
         // The computer side's port is turned 180 degrees about Y so that it faces the other way.
