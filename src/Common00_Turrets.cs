@@ -525,18 +525,13 @@ public class Common00_Turrets : MonoBehaviour
 
 	float PointRotation (Vector2 PointA, Vector2 PointB)
 	{
-		Vector2 p1 = new Vector2 (PointA.x, PointA.y);
-		Vector2 p2 = new Vector2 (PointB.x, PointB.y);
-
-		float dx = p2.x - p1.x;
-		float dy = p2.y - p1.y;
+		float dx = PointB.x - PointA.x;
+		float dy = PointB.y - PointA.y;
 
 		float radangle = Mathf.Atan2 (dy, dx);
 		// The result is in degrees, with 0 pointing along +x. Callers subtract 90 because the
 		// turret sprite faces up.
-		float angle = (radangle / Mathf.PI) * 180;
-
-		return angle;
+		return (radangle / Mathf.PI) * 180;
 	}
 
 	/*** For Jettering :

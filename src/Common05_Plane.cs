@@ -257,11 +257,8 @@ public class Common05_Plane : MonoBehaviour
 	}
 	float PointRotation(Vector2 PointA,Vector2 PointB)  
 	{  
-		Vector2 p1=new Vector2(PointA.x,PointA.y);  
-		Vector2 p2=new Vector2(PointB.x,PointB.y);  
-
-		float dx = p2.x - p1.x;  
-		float dy = p2.y - p1.y;  
+		float dx = PointB.x - PointA.x;  
+		float dy = PointB.y - PointA.y;  
 
 		float jiaodu = Mathf.Atan2(dy,dx);  
 		float jiaodu2 = jiaodu / Mathf.PI * 180;
@@ -275,11 +272,8 @@ public class Common05_Plane : MonoBehaviour
 	}
 	float PointRotation2(Vector2 PointA,Vector2 PointB)  
 	{  
-		Vector2 p1=new Vector2(PointA.x,PointA.y);  
-		Vector2 p2=new Vector2(PointB.x,PointB.y);  
-		
-		float dx = p2.x - p1.x;  
-		float dy = p2.y - p1.y;  
+		float dx = PointB.x - PointA.x;  
+		float dy = PointB.y - PointA.y;  
 		
 		float jiaodu = Mathf.Atan2(dy,dx);  
 		float jiaodu2 = jiaodu / Mathf.PI * 180;

@@ -86,15 +86,10 @@ public class Common06_AutoTurrets : MonoBehaviour
 	}
 	float PointRotation(Vector2 PointA,Vector2 PointB)  
 	{  
-		Vector2 p1=new Vector2(PointA.x,PointA.y);  
-		Vector2 p2=new Vector2(PointB.x,PointB.y);  
-		
-		float dx = p2.x - p1.x;  
-		float dy = p2.y - p1.y;  
+		float dx = PointB.x - PointA.x;  
+		float dy = PointB.y - PointA.y;  
 		
 		float jiaodu = Mathf.Atan2(dy,dx);  
-		float jiaodu2 = jiaodu / Mathf.PI * 180;
-
-		return jiaodu2;
+		return jiaodu / Mathf.PI * 180;
 	}
 }

@@ -81,11 +81,8 @@ public class Common07_Missile : MonoBehaviour
 
 	float PointRotation2(Vector2 PointA,Vector2 PointB)  
 	{  
-		Vector2 p1=new Vector2(PointA.x,PointA.y);  
-		Vector2 p2=new Vector2(PointB.x,PointB.y);  
-		
-		float dx = p2.x - p1.x;  
-		float dy = p2.y - p1.y;  
+		float dx = PointB.x - PointA.x;  
+		float dy = PointB.y - PointA.y;  
 		
 		float jiaodu = Mathf.Atan2(dy,dx);  
 		float jiaodu2 = jiaodu / Mathf.PI * 180;
@@ -97,16 +94,11 @@ public class Common07_Missile : MonoBehaviour
 	}
 	float PointRotation3(Vector2 PointA,Vector2 PointB)  
 	{  
-		Vector2 p1=new Vector2(PointA.x,PointA.y);  
-		Vector2 p2=new Vector2(PointB.x,PointB.y);  
-		
-		float dx = p2.x - p1.x;  
-		float dy = p2.y - p1.y;  
+		float dx = PointB.x - PointA.x;  
+		float dy = PointB.y - PointA.y;  
 		
 		float jiaodu = Mathf.Atan2(dy,dx);  
-		float jiaodu2 = jiaodu / Mathf.PI * 180;
-		
-		return jiaodu2;
+		return jiaodu / Mathf.PI * 180;
 	}
 	void ExplodeA()
 	{

@@ -603,16 +603,12 @@ public class Const00_DrageEven : MonoBehaviour {
 
     private float PointRotation(Vector2 PointA, Vector2 PointB)
     {
-        Vector2 vecOrigin = new Vector2(PointA.x, PointA.y);
-        Vector2 vecMouse = new Vector2(PointB.x, PointB.y);
-
-        float xx = vecMouse.x - vecOrigin.x;
-        float yy = vecMouse.y - vecOrigin.y;
+        float xx = PointB.x - PointA.x;
+        float yy = PointB.y - PointA.y;
 
         // Returns the angle from A to B in degrees, counterclockwise from +x, in -180 to 180.
         float angle = Mathf.Atan2(yy, xx);
 
-        float aa = angle / Mathf.PI * 180;
-        return aa;
+        return angle / Mathf.PI * 180;
     }
 }
