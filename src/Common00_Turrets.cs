@@ -467,8 +467,7 @@ public class Common00_Turrets : MonoBehaviour
 				// Port - TGT.. 
 				TGT = (Random.Range (1, 100) > 50) ? new Vector2 (Random.Range (portXTGT.x, portXTGT.y), Random.Range (portYTGT.x, portYTGT.y)) : TGT;
 			} else {
-				Vector2 tgt = Self08_GameInformation.getSShipPos ();
-				TGT = tgt;
+				TGT = Self08_GameInformation.getSShipPos ();
 			}
 
 			// Type 10 turns toward the ship over 20 steps, then fires once at nextCD.

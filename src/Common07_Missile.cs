@@ -107,7 +107,7 @@ public class Common07_Missile : MonoBehaviour
 		explodeRange*=Self08_GameInformation.ScaleOff;
 		GameObject tempO=Instantiate(Self08_GameInformation.Data.ExplodeAA,transform.position,Quaternion.identity)as GameObject;
 		tempO.transform.SetParent(GameObject.Find("Canvas+3").transform);
-		tempO.transform.localScale=new Vector2(temper.x,temper.y);
+		tempO.transform.localScale=temper;
 		// Layer 14 is hit directly with GetComponent, so every collider on it needs
 		// Common08_HealthPointObj.
 		Collider2D [] impacter=Physics2D.OverlapCircleAll(transform.position,explodeRange,1<<14);

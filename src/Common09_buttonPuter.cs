@@ -203,9 +203,7 @@ public class Common09_buttonPuter : MonoBehaviour
 								child.GetComponent<Text>().text = Self08_GameInformation.shipLV[listID[i]].ToString();
 							}
 							else if(mode == 1 && child.name == "SUPPLY"){
-								Text supplyText = child.GetComponent<Text>();
-								int supply = int.Parse(info[4]);
-								supplyText.text = supply.ToString();
+								child.GetComponent<Text>().text = int.Parse(info[4]).ToString();
 							}
 							else if(child.name == "LV"){
 								child.gameObject.SetActive(true);
